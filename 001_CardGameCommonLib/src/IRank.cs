@@ -1,0 +1,8 @@
+namespace CardGameCommonLib
+{
+    public interface IRank
+    {
+        string Icon { get;}
+        int Value { get;}
+    }
+}

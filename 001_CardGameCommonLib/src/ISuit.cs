@@ -1,0 +1,9 @@
+namespace CardGameCommonLib
+{
+    public interface ISuit
+    {
+        string Icon { get; }
+        int Value { get; }
+        
+    }
+}

@@ -1,0 +1,5 @@
+using Facebook;
+public class Common
+{
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MenuItems
+{
+	public static MenuItems window;
+}
