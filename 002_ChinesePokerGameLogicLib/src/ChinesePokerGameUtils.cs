@@ -392,7 +392,7 @@ namespace ChinesePokerGameLogicLib
                 if (IsPair(pair))
                 {
                     count++;
-                    i = i - 2;
+                    i = i - 1;
                 }
             }
 
