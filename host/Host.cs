@@ -1,0 +1,199 @@
+// The host: does what the Unity player does for these scripts and no more. It makes the persistent
+// "PelviRexSocket" object on the game-server stand-in, fills the scene table, loads a scene, pumps frames,
+// and takes one line a step:
+//   plugin <PluginName> <json>      what the server sends; a key may carry its type: "m:long", "x:float"
+//   join <zoneId> <roomId> | leave  a join-room / leave-room event
+//   private|public <user> <text>    a chat message
+//   click <Type>.<method> [@button] [json args...]   a click on a handler, UIButton.current set to @button
+//   type <object> <text>            text typed into the UIInput on that object
+//   wait <seconds>                  game time passes
+// It prints each request the client sends ("-> ...") and each label whose text changes ("label path = text").
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+using Telsarex.Electroserver5.Api;
+using UnityEngine;
+
+public static class Host
+{
+    public const float Frame = 0.05f;
+    public static GameServerStandIn Server;
+    public static PelviRexSocket Socket;
+    static Action<string> print;
+
+    // scene name -> (controller, seats Ghe1..GheN in arrPlayerView)
+    static readonly Dictionary<string, (Type controller, int seats)> scenes = new Dictionary<string, (Type, int)>
+    {
+        ["Loadding"] = (typeof(Loadding), 0), ["SelectZone"] = (typeof(SelectZoneVC), 0),
+        ["ChonPhong"] = (typeof(SelectRoomVC), 0), ["SelectRoom"] = (typeof(SelectRoomVC), 0),
+        ["BaCay"] = (typeof(BaCayVC), 4), ["Binh"] = (typeof(BinhVC), 4), ["Lieng"] = (typeof(LiengVC), 4),
+        ["GameLieng"] = (typeof(LiengVC), 4), ["Phom"] = (typeof(PhomVC), 4), ["Pocker"] = (typeof(PockerVC), 9),
+        ["TlmnDemLa"] = (typeof(TienLenVC), 4), ["XocDia"] = (typeof(Xocdia), 0), ["DoiThuong"] = (typeof(DoiThuongVC), 0),
+        ["Friends"] = (typeof(Friends), 0), ["TTCN"] = (typeof(TTCN), 0), ["ExpLevel"] = (typeof(ExpLevel), 0),
+        ["VongQuayGiaiDen"] = (typeof(VongQuayGiaiDenVC), 0),
+    };
+
+    public static void Start(string scene, Action<string> output = null)
+    {
+        print = output ?? (s => { });
+        PlayerLoop.Reset();
+        foreach (var entry in scenes)
+        {
+            string name = entry.Key;
+            PlayerLoop.Scenes[name] = () => Build(name, entry.Value.controller, entry.Value.seats);
+        }
+        GameObject go = new GameObject("PelviRexSocket");
+        UnityEngine.Object.DontDestroyOnLoad(go);
+        Socket = go.AddComponent<PelviRexSocket>();
+        Server = new GameServerStandIn(Socket.eser);
+        Server.RequestReceived += m => print("-> " + m);
+        UILabel.TextChanged -= OnLabel;
+        UILabel.TextChanged += OnLabel;
+        Application.LoadLevel(scene);
+        PlayerLoop.Tick(Frame);
+    }
+
+    static void OnLabel(UILabel label)
+    {
+        string path = label.name;
+        for (Transform t = label.transform.parent; t != null; t = t.parent)
+            path = t.name + "/" + path;
+        print("label " + path + " = " + label.text);
+    }
+
+    static void Build(string scene, Type controller, int seats)
+    {
+        GameObject root = new GameObject(scene);
+        GameObject[] seatViews = new GameObject[seats];
+        for (int i = 0; i < seats; i++)
+        {
+            seatViews[i] = new GameObject("Ghe" + (i + 1));
+            seatViews[i].transform.parent = root.transform;
+            seatViews[i].AddComponent<playView>();
+        }
+        Component c = (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(controller).Invoke(root, null);
+        controller.GetField("arrPlayerView")?.SetValue(c, seatViews);
+    }
+
+    // The scene's controller, or another component of that type in the scene or on the socket.
+    public static T Get<T>() where T : Component => (T)Find(typeof(T).Name);
+
+    static Component Find(string typeName)
+    {
+        foreach (GameObject root in new[] { GameObject.Find(Application.loadedLevelName), Socket.gameObject })
+            if (root != null)
+                foreach (Component c in root.transform.GetComponentsInChildren<Component>())
+                    if (c.GetType().Name == typeName)
+                        return c;
+        throw new ArgumentException("no " + typeName + " in the scene");
+    }
+
+    public static GameObject Object(string name)
+    {
+        GameObject root = GameObject.Find(Application.loadedLevelName);
+        foreach (Transform t in root.transform.GetComponentsInChildren<Transform>())
+            if (t.name == name)
+                return t.gameObject;
+        return GameObject.Find(name);
+    }
+
+    public static void Handle(string line)
+    {
+        line = line.Trim();
+        if (line.Length == 0 || line.StartsWith("#"))
+            return;
+        string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        string rest = words.Length > 1 ? line.Substring(words[0].Length).Trim() : "";
+        try
+        {
+            switch (words[0])
+            {
+                case "plugin": Server.SendPluginMessage(words[1], words.Length > 2 ? ToEsObject(JsonDocument.Parse(words[2]).RootElement) : new EsObject()); break;
+                case "join": Server.SendJoinRoom(new JoinRoomEvent { ZoneId = int.Parse(words[1]), RoomId = int.Parse(words[2]) }); break;
+                case "leave": Server.SendLeaveRoom(new LeaveRoomEvent()); break;
+                case "private": Server.SendPrivateMessage(words[1], words.Length > 2 ? words[2] : ""); break;
+                case "public": Server.SendPublicMessage(words[1], words.Length > 2 ? words[2] : ""); break;
+                case "click": Click(rest); break;
+                case "type": Object(words[1]).GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
+                case "wait": PlayerLoop.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), Frame); break;
+                default: print("? " + line); return;
+            }
+        }
+        catch (Exception e)
+        {
+            print("! " + (e is TargetInvocationException ? e.InnerException : e));
+        }
+        PlayerLoop.Tick(Frame);
+        foreach (Exception e in PlayerLoop.Exceptions)
+            print("! " + e);
+        PlayerLoop.Exceptions.Clear();
+    }
+
+    static void Click(string text)
+    {
+        string[] words = text.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        int dot = words[0].LastIndexOf('.');
+        Component target = Find(words[0].Substring(0, dot));
+        string args = words.Length > 1 ? words[1] : "";
+        UIButton.current = null;
+        if (args.StartsWith("@"))
+        {
+            string[] parts = args.Split(' ', 2);
+            GameObject button = Object(parts[0].Substring(1));
+            UIButton.current = button.GetComponent<UIButton>() ?? button.AddComponent<UIButton>();
+            args = parts.Length > 1 ? parts[1] : "";
+        }
+        JsonElement[] values = JsonDocument.Parse("[" + string.Join(",", args.Split(' ', StringSplitOptions.RemoveEmptyEntries)) + "]").RootElement.EnumerateArray().ToArray();
+        MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+            .First(m => m.Name == words[0].Substring(dot + 1) && m.GetParameters().Length == values.Length);
+        object[] arguments = method.GetParameters().Select((p, i) => Argument(values[i], p.ParameterType)).ToArray();
+        if (method.Invoke(target, arguments) is System.Collections.IEnumerator routine)
+            ((MonoBehaviour)target).StartCoroutine(routine);
+    }
+
+    static object Argument(JsonElement value, Type type)
+    {
+        if (type == typeof(GameObject))
+            return Object(value.GetString());
+        return value.Deserialize(type);
+    }
+
+    // JSON -> EsObject: numbers are int (or "key:long"/"key:float"), strings, booleans, objects and their arrays.
+    public static EsObject ToEsObject(JsonElement json)
+    {
+        EsObject o = new EsObject();
+        foreach (JsonProperty p in json.EnumerateObject())
+        {
+            string[] key = p.Name.Split(':');
+            string name = key[0], type = key.Length > 1 ? key[1] : null;
+            JsonElement v = p.Value;
+            JsonElement first = v.ValueKind == JsonValueKind.Array && v.GetArrayLength() > 0 ? v[0] : v;
+            bool array = v.ValueKind == JsonValueKind.Array;
+            IEnumerable<JsonElement> items = array ? v.EnumerateArray() : null;
+            switch (first.ValueKind)
+            {
+                case JsonValueKind.String:
+                    if (array) o.setStringArray(name, items.Select(e => e.GetString()).ToArray()); else o.setString(name, v.GetString());
+                    break;
+                case JsonValueKind.True:
+                case JsonValueKind.False:
+                    if (array) o.setBooleanArray(name, items.Select(e => e.GetBoolean()).ToArray()); else o.setBoolean(name, v.GetBoolean());
+                    break;
+                case JsonValueKind.Object:
+                    if (array) o.setEsObjectArray(name, items.Select(ToEsObject).ToArray()); else o.setEsObject(name, ToEsObject(v));
+                    break;
+                default:
+                    if (type == "long")
+                        if (array) o.setLongArray(name, items.Select(e => e.GetInt64()).ToArray()); else o.setLong(name, v.GetInt64());
+                    else if (type == "float")
+                        if (array) o.setFloatArray(name, items.Select(e => e.GetSingle()).ToArray()); else o.setFloat(name, v.GetSingle());
+                    else if (array) o.setIntegerArray(name, items.Select(e => e.GetInt32()).ToArray());
+                    else o.setInteger(name, v.GetInt32());
+                    break;
+            }
+        }
+        return o;
+    }
+}

@@ -1,0 +1,103 @@
+// Replacement for NGUI's widgets (UIRect, UIWidget, UILabel, UISprite, UIAtlas, UITexture, UIPanel, UIInput, UISlider; global namespace), written for this project; not NGUI's code.
+using System;
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour
+{
+    public class AnchorPoint
+    {
+        public int absolute;
+    }
+
+    public AnchorPoint topAnchor = new AnchorPoint();
+    public AnchorPoint bottomAnchor = new AnchorPoint();
+}
+
+public class UIWidget : UIRect
+{
+    public Color color = Color.white;
+    public int depth;
+    public int width = 100;
+    public int height = 100;
+
+    public float alpha
+    {
+        get { return color.a; }
+        set { color.a = value; }
+    }
+}
+
+public class UILabel : UIWidget
+{
+    // Raised whenever a label's text changes (the host prints it).
+    public static event Action<UILabel> TextChanged;
+
+    string mText = "";
+
+    public Color gradientTop = Color.white;
+    public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f);
+
+    public string text
+    {
+        get { return mText; }
+        set
+        {
+            if (value == null) value = "";
+            if (mText == value) return;
+            mText = value;
+            if (TextChanged != null) TextChanged(this);
+        }
+    }
+}
+
+public class UIAtlas : MonoBehaviour
+{
+}
+
+public class UISprite : UIWidget
+{
+    UIAtlas mAtlas;
+
+    public string spriteName;
+    public float fillAmount = 1f;
+
+    // A sprite of the scene always has its atlas; a blank one gets a blank atlas (an asset, outside the tree).
+    public UIAtlas atlas
+    {
+        get
+        {
+            if (mAtlas == null) mAtlas = new GameObject("Atlas").AddComponent<UIAtlas>();
+            return mAtlas;
+        }
+        set { mAtlas = value; }
+    }
+}
+
+public class UITexture : UIWidget
+{
+    public Texture mainTexture;
+}
+
+public class UIPanel : UIRect
+{
+    public float alpha = 1f;
+    public float height;
+}
+
+public class UIInput : MonoBehaviour
+{
+    public string value = "";
+}
+
+public class UISlider : MonoBehaviour
+{
+    float mValue = 1f;
+
+    public Transform thumb;
+
+    public float value
+    {
+        get { return mValue; }
+        set { mValue = Mathf.Clamp01(value); }
+    }
+}
