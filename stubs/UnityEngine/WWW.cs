@@ -1,6 +1,6 @@
 // Stand-in for Unity's WWW (UnityEngine), written for this project; not Unity's code.
 // It does a real HTTP GET (System.Net.Http) on a background task.
-// Setting: the environment variable UNITY_STANDIN_HOSTS = "hostname=127.0.0.1:port,host2=10.0.0.5" rewrites the
+// Setting: the environment variable UNITY_STANDIN_HOSTS = "hostname=127.0.0.1:port,host2=localhost" rewrites the
 // URL's host (and port, when given) before the request, so that a test can point the game's config host at a
 // local server. A coroutine that yields a WWW resumes on the first frame after it was yielded, and that frame
 // waits for the reply (at most the 20 s timeout), so that a run repeats.
