@@ -54,6 +54,8 @@ public class PelviRexSocket : MonoBehaviour
 
     void onJoinRoomEvent(JoinRoomEvent ev)
     {
+        GameInfo.zoneID = ev.ZoneId;
+        GameInfo.roomID = ev.RoomId;
         if (MyJoinRoomEvent != null)
         {
             MyJoinRoomEvent(ev);

@@ -1331,7 +1331,7 @@ public class PhomVC : MonoBehaviour
             }
             else
             {
-                cardFromUO.GetComponent<TUPhom>().insertNumberFromOther(arrConBaiAn, false, cardToUO.GetComponent<playView>().goPosition.transform.localPosition, false);
+                cardFromUO.GetComponent<playView>().goPhomCatch.GetComponent<TUPhom>().insertNumberFromOther(arrConBaiAn, false, cardToUO.GetComponent<playView>().goPosition.transform.localPosition, false);
             }
         }
 

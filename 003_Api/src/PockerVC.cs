@@ -2276,6 +2276,10 @@ public class PockerVC : MonoBehaviour
 
             }
         }
+        if (isTudongthoat)
+        {
+            quytGame();
+        }
     }
 
     private void onUpdatePot(PluginMessageEvent ev)

@@ -354,6 +354,8 @@ public class SelectRoomVC : MonoBehaviour {
 		enterGame=true;
 		go_moichoi.SetActive(false);
 		PelviRexLoadView.instance.showLoading();
+		if(roomInvite!=null)goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinGameByChild(GameInfo.zoneID,GameInfo.roomID,roomInvite.getInteger("3",0)));
+		else goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinZoneNew(zoneIDInvited,roomIDInvited));
 	}
 	
 	IEnumerator onFinishNotify () {

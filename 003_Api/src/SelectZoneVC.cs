@@ -906,6 +906,7 @@ public class SelectZoneVC : MonoBehaviour
             {
                 goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinZoneNew(data.getInteger("1", 0), data.getInteger("2", 0)));
             }
+            OnjoinChaneelNew(ev);
         }
     }
 

@@ -1165,7 +1165,7 @@ public class TienLenVC : MonoBehaviour
 					
 					moneyOut = string.Empty + moneyOut;
 					
-					ketqua.money = checkNameSpec + Save.convertMoney(moneyOut);
+					ketqua.money = checkNameSpec + " " + Save.convertMoney(moneyOut);
 					ketqua.status = "Thắng";
 				} else {
 					ketqua.status = "Thua";

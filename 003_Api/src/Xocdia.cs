@@ -954,6 +954,7 @@ public class Xocdia : MonoBehaviour
             layLaiTienDaDat(goPhu1, fourWhiteMe, fourWhite);
             Util.Log("LAY TIN CUA Phu 1 " + fourWhite);
         }
+        evenMe = 0; oddMe = 0; threeBlackMe = 0; threeWhiteMe = 0; fourBlackMe = 0; fourWhiteMe = 0;
     }
     void layLaiTienDaDat(GameObject goGoGo, long me, long total)
     {
@@ -2396,7 +2397,7 @@ public class Xocdia : MonoBehaviour
     public void autoOut()
     {
         isTudongthoat = !isTudongthoat;
-        btnAuto.transform.GetChild(0).GetComponent<UISprite>().spriteName = isTudongthoat ? "lg_check_off" : "lg_check_off";
+        btnAuto.transform.GetChild(0).GetComponent<UISprite>().spriteName = isTudongthoat ? "lg_check_on" : "lg_check_off";
     }
 
     public void clickUserOther()

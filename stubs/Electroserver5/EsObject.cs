@@ -50,9 +50,10 @@ namespace Telsarex.Electroserver5.Api
         public EsObject[] getEsObjectArray(string name) { return Get<EsObject[]>(name, "EsObject[]"); }
         public EsObject[] getEsObjectArray(string name, EsObject[] defaultValue) { return variableExists(name) ? getEsObjectArray(name) : defaultValue; }
 
+        // an array is copied: what is sent keeps the values it had when set, even if the script reuses its array
         private void Set(string name, string type, object value)
         {
-            variables[name] = new KeyValuePair<string, object>(type, value);
+            variables[name] = new KeyValuePair<string, object>(type, value is Array array ? array.Clone() : value);
         }
 
         private T Get<T>(string name, string type)

@@ -107,7 +107,7 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(c) && !c.destroyed)
                     return c;
             if (isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-                return AddComponent(type);
+                return PlayerLoop.StartNow(AddComponent(type));
             return null;
         }
 

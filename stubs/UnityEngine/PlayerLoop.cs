@@ -170,6 +170,19 @@ namespace UnityEngine
                     AddTree(child, true, list);
         }
 
+        // A placeholder's component that a script asks for had been in the scene since it loaded: once the scene
+        // is built it has had its Start too, so it starts now rather than on the next frame.
+        internal static Component StartNow(Component c)
+        {
+            if (c is MonoBehaviour b && !Application.isLoadingLevel && filling.Count == 0 && !b.started && Runs(b))
+            {
+                b.started = true;
+                if (Call(b, "Start", null) is IEnumerator routine)
+                    StartCoroutine(b, routine, null);
+            }
+            return c;
+        }
+
         // Awake (once) and OnEnable, for a component on an active object.
         internal static void Wake(Component c)
         {
@@ -397,7 +410,9 @@ namespace UnityEngine
         static readonly List<Type> filling = new List<Type>();
 
         // The scene's wiring that is not in this code: each public GameObject or component field that is still
-        // null gets a blank placeholder child named after the field (with that component). Arrays are left alone.
+        // null gets a blank placeholder child named after the field (with that component); a public List, or an
+        // array of plain values (int[]...), that is null gets an empty one, as Unity's serializer gives it. Arrays
+        // of objects (seats) are left alone.
         internal static void FillPlaceholders(MonoBehaviour mb)
         {
             filling.Add(mb.GetType());
@@ -408,6 +423,10 @@ namespace UnityEngine
                     Type type = f.FieldType;
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || f.GetValue(mb) is Object set && !set.destroyed)
                         continue;
+                    if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(mb) == null)
+                        f.SetValue(mb, Activator.CreateInstance(type));
+                    if (type.IsArray && !typeof(Object).IsAssignableFrom(type.GetElementType()) && f.GetValue(mb) == null)
+                        f.SetValue(mb, Array.CreateInstance(type.GetElementType(), 0));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || filling.Contains(type)))
                         continue;
                     GameObject child = AddPlaceholder(mb.transform, f.Name);
