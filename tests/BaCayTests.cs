@@ -18,7 +18,7 @@ public class BaCayTests
         GameInfo.betMoney = 100; GameInfo.zoneID = 3; GameInfo.roomID = 7; GameInfo.gameState = "";
         GameInfo.name_plugin_select = "LobbyO3cPlugin";
         GameInfo.arrPlayer = new List<Player> { new Player { uuid = "u1", userName = "An", money = "5000", position = myPosition } };
-        Host.Start("BaCay");
+        Host.Start("BaCay", line => Assert.False(line.StartsWith("! "), line));   // a script's exception fails the test
         return Host.Get<BaCayVC>();
     }
 
@@ -108,9 +108,10 @@ public class BaCayTests
     public void ChatAndAutoLeaveAtTheEndOfTheHandReturnToTheRoomList()
     {
         BaCayVC vc = Open();
-        vc.goChat.GetComponent<TapPannelChat>();
+        vc.goChat.GetComponent<TapPannelChat>();   // the chat panel's own script, as its prefab has it
         Do(Table, "click BaCayVC.clickChat", "type goText chao ca nha", "click TapPannelChat.sendChat");
-        Assert.Equal((7, "chao ca nha", false), ((PublicMessageRequest)Host.Server.Requests.Last()) is var r ? (r.RoomId, r.Message, vc.goChat.activeSelf) : default);
+        var chat = (PublicMessageRequest)Host.Server.Requests.Last();
+        Assert.Equal((7, "chao ca nha", false), (chat.RoomId, chat.Message, vc.goChat.activeSelf));
         Do("public u2 xin chao");
         Assert.Equal("xin chao", Text(Seat(vc, 1).goTapChat.GetComponent<TapChat>().lblChat));
         Do("private u2 vao ban 5 di");

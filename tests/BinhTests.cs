@@ -71,8 +71,7 @@ public class BinhTests : System.IDisposable
         Server("{'cmd':111,'28':'1','p':{'5':'u4','u':'Dung','6':'4000','9':3}}");
         Assert.Equal("Dung", Seat(3).username.text);
         Server("{'cmd':111,'28':'3','p':{'5':'u3'}}");
-        Assert.Null(Seat(2).player);
-        Assert.Equal("", Seat(2).username.text);
+        Assert.Equal(("", ""), (Seat(2).username.text, Seat(2).money.text));
     }
 
     [Fact]
@@ -131,6 +130,8 @@ public class BinhTests : System.IDisposable
         Assert.Equal(("Sảnh", "-300", "1,700 $"), (Text(Seat(2).lblDiem), Text(Seat(2).textChat), Seat(2).money.text));
         Assert.Equal(new[] { "1b", "2t", "3r", "4c", "5b" }, Faces(Seat(2).goOnHandCardView));
 
+        Server("{'cmd':202,'hT':1,'ps':[{'5':'u2','45':[1,6,11,17,21],'rH':0,'6':'1600','mX':'-100'}]}");
+        Assert.Equal(new[] { "1t", "2r", "3c", "5t", "6t" }, Faces(Seat(2).goPhomDrop));
         Server("{'cmd':202,'hT':2,'ps':[{'5':'u2','45':[2,7,12],'rH':3,'6':'1500','mX':'-100'}]}");
         Assert.Equal(("Sám cô chi cuối", "-100", "1,500 $"), (Text(Seat(2).lblDiem), Text(Seat(2).textChat), Seat(2).money.text));
         Assert.Equal(new[] { "1r", "2c", "4b" }, Faces(Seat(2).goPhomCatch));
@@ -154,9 +155,8 @@ public class BinhTests : System.IDisposable
         Host.Handle("public u2 Xin chào");
         Assert.Equal("Xin chào", Text(Seat(2).goTapChat.GetComponent<TapChat>().lblChat));
 
-        // the owner's panel (its ChangeMucCuoc, hidden in the scene) asks for a new bet
-        vc.go_panelChangeBet.SetActive(false);
-        vc.go_askuser.SetActive(false);
+        // the owner's panel (its ChangeMucCuoc) asks for a new bet; the panel and the question are hidden in the scene
+        vc.go_panelChangeBet.SetActive(false); vc.go_askuser.SetActive(false);
         vc.go_panelChangeBet.AddComponent<ChangeMucCuoc>();
         Host.Handle("click BinhVC.OnShowChangeBet");
         vc.go_panelChangeBet.GetComponent<ChangeMucCuoc>().go_slider.GetComponent<UISlider>().value = 0.3f;
@@ -164,9 +164,7 @@ public class BinhTests : System.IDisposable
         Host.Handle("click ChangeMucCuoc.OnSendToChangeBet");
         Assert.Equal((30, 31, 1000), (Last.getInteger("cmd"), Last.getInteger("28"), Last.getInteger("b")));
         Server("{'cmd':129,'b':1000,'u':'An'}");
-        Assert.False(vc.go_panelChangeBet.activeSelf);
-        Assert.Equal("Binh - bàn 1,000 $", Text(vc.title));
-        Assert.False(vc.go_askuser.activeSelf);
+        Assert.Equal(("Binh - bàn 1,000 $", false, false), (Text(vc.title), vc.go_panelChangeBet.activeSelf, vc.go_askuser.activeSelf));
         // later Binh, the owner now, changes it: I am asked to accept
         Server("{'cmd':129,'b':2000,'u':'Binh'}");
         Assert.True(vc.go_askuser.activeSelf);

@@ -34,7 +34,7 @@ public class XocDiaTests
     static string Floor(GameObject floor, int label) => Text(floor.transform.GetChild(label).gameObject); // 0 mine, 1 all
     static EsObject Last => ((PluginRequest)Host.Server.Requests.Last()).Parameters;
     static string Message => Text(PelviRexMess.instance.lblMess);
-    static string Talk => Text(Host.Get<TapTalk>().lblTalk);
+    static string Talk => Text(Host.Get<TapTalk>().lblChat);
     static EsObject Es(string json) => Host.ToEsObject(System.Text.Json.JsonDocument.Parse(json.Replace('\'', '"')).RootElement);
     // the int arrays under key in the requests sent since the first `from`: bets ("b"), sales ("63")
     static IEnumerable<string> Sent(int from, string key = "b") => Host.Server.Requests.Skip(from).OfType<PluginRequest>()
