@@ -132,8 +132,8 @@ public class BinhTests : System.IDisposable
 
         Server("{'cmd':202,'hT':1,'ps':[{'5':'u2','45':[1,6,11,17,21],'rH':0,'6':'1600','mX':'-100'}]}");
         Assert.Equal(new[] { "1t", "2r", "3c", "5t", "6t" }, Faces(Seat(2).goPhomDrop));
-        Server("{'cmd':202,'hT':2,'ps':[{'5':'u2','45':[2,7,12],'rH':3,'6':'1500','mX':'-100'}]}");
-        Assert.Equal(("Sám cô chi cuối", "-100", "1,500 $"), (Text(Seat(2).lblDiem), Text(Seat(2).textChat), Seat(2).money.text));
+        Server("{'cmd':202,'hT':2,'ps':[{'5':'u2','45':[2,7,12],'rH':3,'6':'1400','mX':'-200'}]}");
+        Assert.Equal(("Sám cô chi cuối", "-200", "1,400 $"), (Text(Seat(2).lblDiem), Text(Seat(2).textChat), Seat(2).money.text));
         Assert.Equal(new[] { "1r", "2c", "4b" }, Faces(Seat(2).goPhomCatch));
 
         Server("{'cmd':204,'pP':[{'5':'u1','u':'An','6':'1500','11':true},{'5':'u2','u':'Binh','6':'1500'}]}");

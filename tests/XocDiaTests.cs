@@ -219,6 +219,11 @@ public class XocDiaTests
         PublicMessageRequest chat = (PublicMessageRequest)Host.Server.Requests.Last();
         Assert.Equal(("xin chào", 7, 3), (chat.Message, chat.RoomId, chat.ZoneId));
         Assert.False(x.goChat.activeSelf);
+        Click("clickChat");
+        new GameObject("Nhanh lên!").AddComponent<ButtonChat>().transform.parent = x.goChat.transform; // a quick-chat button
+        Host.Handle("click ButtonChat.OnClick");
+        Assert.Equal("Nhanh lên!", ((PublicMessageRequest)Host.Server.Requests.Last()).Message);
+        Assert.False(x.goChat.activeSelf);
 
         Click("autoOut");
         Assert.Equal("lg_check_on", x.btnAuto.transform.GetChild(0).GetComponent<UISprite>().spriteName);

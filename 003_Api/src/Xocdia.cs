@@ -246,6 +246,7 @@ public class Xocdia : MonoBehaviour
         hotline.GetComponent<UILabel>().text = "Hotline " + User.numberSupport;
         PelviRexLoadView.instance.hiddenLoading();
         goChat = (GameObject)Instantiate(Resources.Load("pf_panel_chat"));
+        goChat.name = "pf_panel_chat";
         goChat.transform.parent = this.gameObject.transform;
         goChat.transform.localPosition = new Vector3(0, 0f, 0);
         goChat.transform.localScale = new Vector3(1, 1, 1);
