@@ -127,6 +127,9 @@ public static class Host
             scroll.transform.parent = root.transform;
             lobby.gridChatRoom.transform.parent = scroll.transform;
         }
+        // the lucky wheel's spin (its TweenRotation) ends in finishQuay, as the scene wires it
+        if (c is VongQuayGiaiDenVC wheel)
+            EventDelegate.Add(wheel.go_banhxe.GetComponent<TweenRotation>().onFinished, wheel.finishQuay);
     }
 
     // The scene's controller, or another component of that type in the scene or on the socket.

@@ -325,7 +325,7 @@ public class VongQuayGiaiDenVC : MonoBehaviour
         if (type == 2)
         {
             gO_VatPhamDacBiet.SetActive(true);
-            contentVpdb.text = "Xin chúc mừng bạn đã quay thưởng trúng \n" + strType + "\nĐể nhận thưởng xin vui lòng cập nhật đầy đủ thông tin cá nhân hoặc gọi đến số điện thoại " + User.numberSupport + " và làm theo hướng dẫn.";
+            contentVpdb.text = "Xin chúc mừng bạn đã quay thưởng trúng \n" + strName + "\nĐể nhận thưởng xin vui lòng cập nhật đầy đủ thông tin cá nhân hoặc gọi đến số điện thoại " + User.numberSupport + " và làm theo hướng dẫn.";
         } 
 		if (!GameInfo.gameName.Equals ("Vòng Quay Giải Đen")) {
 			GameObject ghep = GameObject.Find ("Ghe1");

@@ -1,12 +1,9 @@
 // Replacement for NGUI's UIGrid, UITable and NGUIMath (global namespace), written for this project; not NGUI's code.
 using UnityEngine;
 
-// Lays its active children out in cells, left to right, maxPerLine to a row (0: one row), rows going down.
-public class UIGrid : MonoBehaviour
+// A layout of its children: laid out when it starts and on the frame after repositionNow is set.
+public abstract class UIWidgetContainer : MonoBehaviour
 {
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public int maxPerLine;
     public bool repositionNow;
 
     protected void Start()
@@ -21,7 +18,17 @@ public class UIGrid : MonoBehaviour
         Reposition();
     }
 
-    public void Reposition()
+    public abstract void Reposition();
+}
+
+// Lays its active children out in cells, left to right, maxPerLine to a row (0: one row), rows going down.
+public class UIGrid : UIWidgetContainer
+{
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public int maxPerLine;
+
+    public override void Reposition()
     {
         int x = 0;
         int y = 0;
@@ -41,23 +48,9 @@ public class UIGrid : MonoBehaviour
 }
 
 // Lays its active children out one under another, each as tall as its widgets.
-public class UITable : MonoBehaviour
+public class UITable : UIWidgetContainer
 {
-    public bool repositionNow;
-
-    protected void Start()
-    {
-        Reposition();
-    }
-
-    protected void Update()
-    {
-        if (!repositionNow) return;
-        repositionNow = false;
-        Reposition();
-    }
-
-    public void Reposition()
+    public override void Reposition()
     {
         float top = 0f;
         for (int i = 0; i < transform.childCount; i++)

@@ -97,6 +97,17 @@ public abstract class UITweener : MonoBehaviour
         tw.enabled = true;
         return comp;
     }
+
+    // A Begin with no duration puts the object at its target at once.
+    protected static T EndAtOnceIfNoDuration<T>(T comp, float duration) where T : UITweener
+    {
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
 }
 
 public class TweenPosition : UITweener
@@ -119,12 +130,7 @@ public class TweenPosition : UITweener
         TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
         comp.from = go.transform.localPosition;
         comp.to = pos;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
+        return EndAtOnceIfNoDuration(comp, duration);
     }
 }
 
@@ -148,12 +154,7 @@ public class TweenScale : UITweener
         TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
         comp.from = go.transform.localScale;
         comp.to = scale;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
+        return EndAtOnceIfNoDuration(comp, duration);
     }
 }
 
@@ -207,12 +208,7 @@ public class TweenAlpha : UITweener
         TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
         comp.from = comp.value;
         comp.to = alpha;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
+        return EndAtOnceIfNoDuration(comp, duration);
     }
 }
 

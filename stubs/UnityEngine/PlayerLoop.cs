@@ -44,6 +44,8 @@ namespace UnityEngine
                     pendingLoads.Remove(op);
                     LoadLevel(op.levelName);
                     op.isDone = true;
+                    // an async load is still loading while its scene's objects Start (TTCN and Friends read it there)
+                    Application.isLoadingLevel = true;
                 }
 
             foreach (MonoBehaviour b in Behaviours())
@@ -53,6 +55,7 @@ namespace UnityEngine
                     if (Call(b, "Start", null) is IEnumerator routine)
                         StartCoroutine(b, routine, null);
                 }
+            Application.isLoadingLevel = false;
             Message("FixedUpdate");
             Message("Update");
 
