@@ -63,70 +63,52 @@ public static class Host
         print("label " + path + " = " + label.text);
     }
 
+    // Blank objects name1..nameN under parent, as the scene's own would be.
+    static GameObject[] Blanks(string name, int count, Transform parent)
+    {
+        GameObject[] blanks = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            blanks[i] = new GameObject(count == 1 ? name : name + (i + 1)) { isPlaceholder = true };
+            blanks[i].transform.parent = parent;
+        }
+        return blanks;
+    }
+
     static void Build(string scene, Type controller, int seats)
     {
         GameObject root = new GameObject(scene);
-        GameObject[] seatViews = new GameObject[seats];
-        for (int i = 0; i < seats; i++)
+        GameObject[] seatViews = Blanks("Ghe", seats, root.transform);
+        foreach (GameObject seat in seatViews)
         {
-            seatViews[i] = new GameObject("Ghe" + (i + 1));
-            seatViews[i].transform.parent = root.transform;
-            seatViews[i].AddComponent<playView>();
+            seat.isPlaceholder = false;
+            seat.AddComponent<playView>();
             // the seat's bet, its money label (Pot.goMoney) first: PockerVC reads that label as the bet's child 0
-            Pot bet = seatViews[i].GetComponent<playView>().goMoneyBet.GetComponent<Pot>();
+            Pot bet = seat.GetComponent<playView>().goMoneyBet.GetComponent<Pot>();
             bet.goPot.transform.parent = null;
             bet.goPot.transform.parent = bet.transform;
         }
         Component c = (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(controller).Invoke(root, null);
         controller.GetField("arrPlayerView")?.SetValue(c, seatViews);
-        // the table's pots Pot1..Pot5 (LiengVC fills at most five) in potMoneyS, blank as the scene's
-        GameObject[] pots = new GameObject[5];
-        for (int i = 0; i < pots.Length; i++)
-        {
-            pots[i] = new GameObject("Pot" + (i + 1)) { isPlaceholder = true };
-            pots[i].transform.parent = root.transform;
-        }
-        controller.GetField("potMoneyS")?.SetValue(c, pots);
-        // the result rows KetQua1..N (one a seat) in arrKetQuaView, blank as the scene's
+        // the table's pots Pot1..Pot5 (LiengVC fills at most five) in potMoneyS
+        controller.GetField("potMoneyS")?.SetValue(c, Blanks("Pot", 5, root.transform));
+        // the result rows KetQua1..N (one a seat) in arrKetQuaView
         if (controller.GetField("arrKetQuaView") is FieldInfo rows)
-        {
-            GameObject[] results = new GameObject[seats];
-            for (int i = 0; i < seats; i++)
-            {
-                results[i] = new GameObject("KetQua" + (i + 1)) { isPlaceholder = true };
-                results[i].transform.parent = root.transform;
-            }
-            rows.SetValue(c, results);
-        }
+            rows.SetValue(c, Blanks("KetQua", seats, root.transform));
         // Xóc Đĩa: the four coins Hat1..Hat4 on the plate in listHat; each betting floor's three labels before its chips
         if (c is Xocdia xocdia)
         {
-            for (int i = 0; i < 4; i++)
-            {
-                xocdia.listHat.Add(new GameObject("Hat" + (i + 1)) { isPlaceholder = true });
-                xocdia.listHat[i].transform.parent = xocdia.goBatDia.transform;
-            }
+            xocdia.listHat.AddRange(Blanks("Hat", 4, xocdia.goBatDia.transform));
             foreach (GameObject floor in new[] { xocdia.goChan, xocdia.goLe, xocdia.goPhu1, xocdia.goPhu2, xocdia.goPhu3, xocdia.goPhu4 })
                 foreach (string label in new[] { "userTotal", "total", "name" })
-                    new GameObject(label) { isPlaceholder = true }.transform.parent = floor.transform;
+                    Blanks(label, 1, floor.transform);
         }
         // the room list's four quick-play buttons Croom1..Croom4 (joinchild0..3) in goCroomArr
         if (c is SelectRoomVC roomList)
-        {
-            roomList.goCroomArr = new GameObject[4];
-            for (int i = 0; i < 4; i++)
-            {
-                roomList.goCroomArr[i] = new GameObject("Croom" + (i + 1)) { isPlaceholder = true };
-                roomList.goCroomArr[i].transform.parent = root.transform;
-            }
-        }
+            roomList.goCroomArr = Blanks("Croom", 4, root.transform);
         // the lobby chat's grid sits in its scroll view (a panel)
         if (c is SelectZoneVC lobby)
-        {
-            GameObject scroll = new GameObject("scrollChat") { isPlaceholder = true };
-            scroll.transform.parent = root.transform;
-            lobby.gridChatRoom.transform.parent = scroll.transform;
-        }
+            lobby.gridChatRoom.transform.parent = Blanks("scrollChat", 1, root.transform)[0].transform;
         // the lucky wheel's spin (its TweenRotation) ends in finishQuay, as the scene wires it
         if (c is VongQuayGiaiDenVC wheel)
             EventDelegate.Add(wheel.go_banhxe.GetComponent<TweenRotation>().onFinished, wheel.finishQuay);
