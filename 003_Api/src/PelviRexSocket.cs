@@ -23,11 +23,16 @@ public class PelviRexSocket : MonoBehaviour
     {
         DontDestroyOnLoad(gameObject);
         eser = new ElectroServer();
-        eser.Engine.PluginMessageEvent += onPluginMessageEvent;
-        eser.Engine.JoinRoomEvent += onJoinRoomEvent;
-        eser.Engine.LeaveRoomEvent += onLeaveRoomEvent;
-        eser.Engine.PrivateMessageEvent += onPrivateMessageEvent;
-        eser.Engine.PublicMessageEvent += onPublicMessageEvent;
+        eser.Engine.PluginMessageEvent += ev => MyEventPluginMessage?.Invoke(ev);
+        eser.Engine.JoinRoomEvent += ev =>
+        {
+            GameInfo.zoneID = ev.ZoneId;
+            GameInfo.roomID = ev.RoomId;
+            MyJoinRoomEvent?.Invoke(ev);
+        };
+        eser.Engine.LeaveRoomEvent += ev => MyLeaveRoomEvent?.Invoke(ev);
+        eser.Engine.PrivateMessageEvent += ev => MyPrivateMessageEvent?.Invoke(ev);
+        eser.Engine.PublicMessageEvent += ev => MyPublicMessageEvent?.Invoke(ev);
     }
 
     public void sendEsMess(EsMessage mess)
@@ -42,56 +47,5 @@ public class PelviRexSocket : MonoBehaviour
         PelviRexMess.instance.setText("Tài khoản của bạn đã đăng nhập ở nơi khác.");
         Destroy(gameObject);
         Application.LoadLevel("Login");
-    }
-
-    void onPluginMessageEvent(PluginMessageEvent ev)
-    {
-        if (MyEventPluginMessage != null)
-        {
-            MyEventPluginMessage(ev);
-        }
-    }
-
-    void onJoinRoomEvent(JoinRoomEvent ev)
-    {
-        GameInfo.zoneID = ev.ZoneId;
-        GameInfo.roomID = ev.RoomId;
-        if (MyJoinRoomEvent != null)
-        {
-            MyJoinRoomEvent(ev);
-        }
-    }
-
-    void onLeaveRoomEvent(LeaveRoomEvent ev)
-    {
-        if (MyLeaveRoomEvent != null)
-        {
-            MyLeaveRoomEvent(ev);
-        }
-    }
-
-    void onPrivateMessageEvent(PrivateMessageEvent ev)
-    {
-        if (MyPrivateMessageEvent != null)
-        {
-            MyPrivateMessageEvent(ev);
-        }
-    }
-
-    void onPublicMessageEvent(PublicMessageEvent ev)
-    {
-        if (MyPublicMessageEvent != null)
-        {
-            MyPublicMessageEvent(ev);
-        }
-    }
-
-    void OnDestroy()
-    {
-        eser.Engine.PluginMessageEvent -= onPluginMessageEvent;
-        eser.Engine.JoinRoomEvent -= onJoinRoomEvent;
-        eser.Engine.LeaveRoomEvent -= onLeaveRoomEvent;
-        eser.Engine.PrivateMessageEvent -= onPrivateMessageEvent;
-        eser.Engine.PublicMessageEvent -= onPublicMessageEvent;
     }
 }

@@ -1,6 +1,3 @@
-using System;
-using System.Globalization;
-
 public class Save {
 	// settings
 	public static bool isSound = true;
@@ -17,16 +14,9 @@ public class Save {
 	public static string strBonusFirstLogin = string.Empty;
 	public static string urlWeb = string.Empty;
 
-	/// <summary>
-	/// "1000000" -> "1,000,000" ; "-5000" -> "-5,000" ; "0" -> "0"
-	/// </summary>
+	// money without its unit, as GameInfo writes it: "1000000" -> "1,000,000"
 	public static string convertMoney(string value)
 	{
-		if (value == null || value.Equals(string.Empty))
-		{
-			return string.Empty;
-		}
-		// "#,0" as the "0,0" of the other convertMoney helpers, without their leading zero below 10
-		return Convert.ToInt64(value).ToString("#,0", CultureInfo.InvariantCulture);
+		return GameInfo.convertMoneyNum(value);
 	}
 }
