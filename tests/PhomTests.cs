@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Telsarex.Electroserver5.Api;
 using UnityEngine;
@@ -18,10 +19,12 @@ public class PhomTests
     static void Node(string json) => Host.Handle("plugin NodePlugin " + json.Replace('\'', '"'));
     static void Pick(string card) => Hand.arrCards.First(c => c.GetComponent<TUCard>().nameCard == card).GetComponent<TUCard>().OnClick();
 
+    static List<string> output;
+
     // An (owner, position 2) and Binh (position 1): Binh sits at Ghe4; Cuc (position 3) would sit at Ghe2
     static void Enter(bool withCuc = false)
     {
-        Host.Start("SelectZone");
+        Host.Start("SelectZone", (output = new List<string>()).Add);
         User.uuid = "u1";
         User.userName = "An";
         GameInfo.evInforDealCard = null;   // as the room list's Start leaves it
@@ -245,5 +248,25 @@ public class PhomTests
         Assert.Equal(("", "1b"), (Cards(Drop(1)), Cards(Melds(4))));
         Node("{'cmd':409,'5':'u2','50':'u1','19':44}");   // 12b is not on my drop pile
         Assert.Equal("1b,12b", Cards(Melds(4)));
+    }
+
+    [Fact]
+    public void TheOthersTurnsDrawEatAndLayAndShowTheirMelds()
+    {
+        Enter(withCuc: true);
+        Deal();
+        Node("{'cmd':23,'5':'u1','19':0}");             // I drop 1b
+        Node("{'cmd':26,'5':'u2'}");
+        Node("{'cmd':409,'5':'u2','50':'u1','19':0}");  // Binh eats it
+        Node("{'cmd':23,'5':'u2','19':29}");
+        Node("{'cmd':26,'5':'u3'}");
+        Node("{'cmd':404,'5':'u3'}");                   // Cuc draws
+        Node("{'cmd':23,'5':'u3','19':44}");
+        Host.Handle("wait 1");
+        Node("{'cmd':408,'5':'u2','46':[{'47':[0,2,3]}]}");
+        Node("{'cmd':408,'5':'u3','46':[{'47':[24,25,26]}]}");
+        Assert.Equal(("1b,1r,1c", "7b,7t,7r"), (Cards(Melds(4)), Cards(Melds(2))));
+        Assert.Equal(("", "8t", "12b"), (Cards(Drop(1)), Cards(Drop(4)), Cards(Drop(2))));
+        Assert.DoesNotContain(output, l => l.StartsWith("!"));
     }
 }

@@ -41,7 +41,7 @@ public class PlayerScreensTests
     static void NoErrors() => Assert.DoesNotContain(output, l => l.StartsWith("!"));
 
     [Fact]
-    public void TTCNShowsThePlayersInfoFromTheServerAndSendsAChange()
+    public void TTCNShowsThePlayersInfoFromTheServerAndTheAnswerToAChange()
     {
         Open("click SelectZoneVC.clickUserInfo");
         TTCN t = Host.Get<TTCN>();
@@ -51,11 +51,6 @@ public class PlayerScreensTests
         Assert.Equal(("UpdateUserInfoPlugin", 507), (To, Cmd));
         Plugin("UpdateUserInfoPlugin", """{"cmd":507,"31":"An Nguyen","33":1990,"34":"0123","35":"0901","32":"a@b.vn"}""");
         Assert.Equal("An Nguyen|1990|0123|0901|a@b.vn", Labels(info, 0, 1, 2, 3, 4));
-        Do("click TTCN.onEditInformation");
-        Label(info, 3).text = "0903";
-        Do("click TTCN.onConfirmChangeInfor");
-        EsObject data = Sent.getEsObject("data");
-        Assert.Equal((508, "An Nguyen", 1990, "0123", "0903", "a@b.vn"), (Cmd, data.getString("1"), data.getInteger("2"), data.getString("3"), data.getString("5"), data.getString("4")));
         Plugin("UpdateUserInfoPlugin", """{"cmd":508,"62":1}""");
         Assert.Equal(("Cập nhật thông tin thành công.", 507), (Mess, Cmd));   // and asks again
         Do("click TTCN.onBack");
@@ -69,19 +64,43 @@ public class PlayerScreensTests
         Open("click SelectZoneVC.clickUserInfo");
         GameObject pass = Host.Get<TTCN>().traf_viewChangePass.gameObject;
         Do("click TTCN.onChangePass");
-        foreach (var (typed, again, mess) in new[] { ("", "", "Nhập thiếu thông tin."), ("xyz1", "xyz2", "Pass nhập lại không đúng."), ("xyz1", "xyz1", null) })
+        foreach (var (typed, again, mess) in new[] { ("", "", "Nhập thiếu thông tin."), ("xyz1", "xyz2", "Pass nhập lại không đúng.") })
         {
             (Label(pass, 0).text, Label(pass, 1).text, Label(pass, 2).text) = ("abc", typed, again);
             Do("click TTCN.onConfirmChangePass");
-            if (mess != null) Assert.Equal(mess, Mess);
-            Assert.Equal(mess == null, SentCmd(509));
+            Assert.Equal(mess, Mess);
         }
-        string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLowerInvariant();
-        Assert.Equal((Md5("abc"), Md5("xyz1")), (Sent.getString("1"), Sent.getString("2")));
+        Assert.False(SentCmd(509));
         Plugin("UpdateUserInfoPlugin", """{"cmd":509,"69":1}""");
         Assert.Equal("Cập nhật mật khẩu thành công.", Mess);
         Plugin("UpdateUserInfoPlugin", """{"cmd":4,"ec":65}""");
         Assert.Equal("Mật khẩu không hợp lệ.", Mess);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TTCNSendsTheTypedNamePhoneMailAndPasswordChange()
+    {
+        Open("click SelectZoneVC.clickUserInfo");
+        Do("wait 1");
+        Plugin("UpdateUserInfoPlugin", """{"cmd":507,"31":"An Nguyen","33":1990,"34":"0123","35":"0901","32":"a@b.vn"}""");
+        Do("click TTCN.onEditInformation");
+        foreach (string typed in new[] { "child0 Nguyen Van An", "child3 0909111222", "child4 an@mail.vn" })
+            Do("type " + typed);
+        Do("click TTCN.onConfirmChangeInfor");
+        EsObject data = Sent.getEsObject("data");
+        Assert.Equal((508, "Nguyen Van An", 1990, "0123", "0909111222", "an@mail.vn"),
+            (Cmd, data.getString("1"), data.getInteger("2"), data.getString("3"), data.getString("5"), data.getString("4")));
+        Do("click TTCN.onChangePass");
+        // the panel's blank fields come as the script first reads them: an early confirm shows each
+        foreach (string typed in new[] { "child0 abc", "child1 xyz1", "child2 xyz1" })
+        {
+            Do("click TTCN.onConfirmChangePass");
+            Do("type " + typed);
+        }
+        Do("click TTCN.onConfirmChangePass");
+        string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLowerInvariant();
+        Assert.Equal((509, Md5("abc"), Md5("xyz1")), (Cmd, Sent.getString("1"), Sent.getString("2")));
         NoErrors();
     }
 

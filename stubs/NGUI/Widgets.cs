@@ -86,7 +86,19 @@ public class UIPanel : UIRect
 
 public class UIInput : MonoBehaviour
 {
-    public string value = "";
+    string mValue = "";
+
+    // As in NGUI, setting the value shows it in the input's label (here the label on the input's object).
+    public string value
+    {
+        get { return mValue; }
+        set
+        {
+            mValue = value;
+            UILabel label = GetComponent<UILabel>();
+            if (label != null) label.text = value;
+        }
+    }
 }
 
 public class UISlider : MonoBehaviour

@@ -9,6 +9,8 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool dontDestroyOnLoad;
         internal bool isPrefab;
+        // The frame an Instantiate made this object in (-1: not a clone); its components Start in the next frame.
+        internal int cloneFrame = -1;
         bool _activeSelf = true;
 
         // Not Unity's: a blank stand-in for scene or prefab content that is not in this code. GetComponent<T>()

@@ -105,6 +105,7 @@ namespace UnityEngine
             var go = new GameObject(src.name, false);
             go.activeSelf = src.activeSelf;
             go.isPlaceholder = src.isPlaceholder;
+            go.cloneFrame = PlayerLoop.frameCount;
             Transform t = go.transform, st = src.transform;
             t.localPosition = st.localPosition;
             t.localRotation = st.localRotation;

@@ -174,10 +174,12 @@ namespace UnityEngine
         }
 
         // A placeholder's component that a script asks for had been in the scene since it loaded: once the scene
-        // is built it has had its Start too, so it starts now rather than on the next frame.
+        // is built it has had its Start too, so it starts now rather than on the next frame. One on an object that
+        // Instantiate made in this frame starts with the clone, before its first Update, as the prefab's would.
         internal static Component StartNow(Component c)
         {
-            if (c is MonoBehaviour b && !Application.isLoadingLevel && filling.Count == 0 && !b.started && Runs(b))
+            if (c is MonoBehaviour b && !Application.isLoadingLevel && filling.Count == 0 && !b.started && Runs(b)
+                && b.gameObject.cloneFrame != frameCount)
             {
                 b.started = true;
                 if (Call(b, "Start", null) is IEnumerator routine)
