@@ -51,22 +51,22 @@ public class BaCayTests
     public void StakesAndSideBetsAreSentAndTheOtherPlayersInviteAnswered()
     {
         BaCayVC vc = Open();
-        Do(Table, Node("{\"cmd\":20,\"tS\":10000}"));
+        Do(Table, Node("{\"cmd\":20,\"tS\":10000,\"20\":[0,1,2]}"));
         Assert.Equal((true, "100"), (vc.panelCuoc.activeSelf, Text(vc.goMoneyCuoc.transform.GetChild(0).gameObject)));
 
         Do("click BaCayVC.clickAddCuoc", "click BaCayVC.clickAddCuoc", "click BaCayVC.clickSubCuoc", "click BaCayVC.clickOkCuoc");
         Assert.Equal(("30/2 v=200 to=-", false), (Bet(Sent()), vc.panelCuoc.activeSelf));
+        // the stake slider spans my 5000
         Do("click BaCayVC.clickRaise", "click BaCayVC.selectMuc1", "click BaCayVC.sliderChange");
-        Assert.Equal("8 K", Text(vc._lbAllIn));
+        Assert.Equal(("4 K", "1.5 K"), (Text(vc._lbAllIn), Text(vc.goMuc3.transform.GetChild(0).gameObject)));
         Do("click BaCayVC.selectall", "click BaCayVC.sliderChange", "click BaCayVC.clickConfimBet");
-        Assert.Equal(("ALL IN", "30/2 v=10000 to=-"), (Text(vc._lbAllIn), Bet(Sent())));
+        Assert.Equal(("ALL IN", "30/2 v=5000 to=-"), (Text(vc._lbAllIn), Bet(Sent())));
 
-        // the player picked on the table: the seat's info panel that sets it is not in this code
-        GameInfo.uuidBC = "u3";
-        Do("click BaCayVC.didem", "click BaCayVC.clickAddDD", "click BaCayVC.clickOkDD");
+        // each side bet against the player of the seat whose button is tapped
+        Do("click BaCayVC.didem @Ghe3", "click BaCayVC.clickAddDD", "click BaCayVC.clickOkDD");
         Assert.Equal(("30/4 v=200 to=u3", "Đã gửi yêu cầu đi đêm"), (Bet(Sent()), Message()));
-        Do("click BaCayVC.kecua", "click BaCayVC.clickAddDK", "click BaCayVC.clickAddDK", "click BaCayVC.clickOkDK");
-        Assert.Equal("30/3 v=300 to=u3", Bet(Sent()));
+        Do("click BaCayVC.kecua @Ghe2", "click BaCayVC.clickAddDK", "click BaCayVC.clickAddDK", "click BaCayVC.clickOkDK");
+        Assert.Equal("30/3 v=300 to=u2", Bet(Sent()));
 
         Do(Node("{\"cmd\":907,\"5\":\"u2\",\"u\":\"Binh\",\"v\":\"200\"}"));
         Assert.Equal("Binh đã mời bạn Đi Đêm 200 $", Text(vc.gO_ConfirmDiDem.transform.GetChild(4).gameObject));
@@ -90,7 +90,7 @@ public class BaCayTests
         Do("click BaCayVC.batDau");
         Assert.True(PelviRexLoadView.instance.gameObject.activeSelf);
 
-        Do(Node("{\"cmd\":16,\"15\":7}"), Node("{\"cmd\":20,\"tS\":10000}"), "wait 1");
+        Do(Node("{\"cmd\":16,\"15\":7}"), Node("{\"cmd\":20,\"tS\":10000,\"20\":[0,1,2]}"), "wait 1");
         Assert.Equal(("Đặt cược đi anh em ơi.", "9"), (Text(vc.gameState), vc.lblClock.text));
         Assert.Equal(Enumerable.Repeat("gp_card_up", 3), Cards(vc.mePhom));
         Assert.Equal(Enumerable.Repeat("gp_card_up", 3), Cards(Seat(vc, 2).goOnHandCardView));
@@ -169,11 +169,24 @@ public class BaCayTests
     public void TheStakeStaysBetweenOnceAndTenTimesTheTableBet()
     {
         BaCayVC vc = Open();
-        Do(Table, Node("{\"cmd\":20,\"tS\":10000}"));
+        Do(Table, Node("{\"cmd\":20,\"tS\":10000,\"20\":[0,1,2]}"));
         var shown = new List<string>();
         for (int i = 0; i < 10; i++) { Do("click BaCayVC.clickAddCuoc"); shown.Add(Text(vc.goMoneyCuoc.transform.GetChild(0).gameObject)); }
         Assert.Equal(new[] { "200", "300", "400", "500", "600", "700", "800", "1000", "1000", "1000" }, shown);
         for (int i = 0; i < 11; i++) Do("click BaCayVC.clickSubCuoc");
         Assert.Equal("100", Text(vc.goMoneyCuoc.transform.GetChild(0).gameObject));
+    }
+
+    [Fact]
+    public void FromTheLobbyTheDealIsFaceDownAndLatBaiTurnsOverTheDealtCards()
+    {
+        User.uuid = "u1"; User.userName = "An"; User.money = "5000"; User.charing = "0"; User.isReconnect = false;
+        Host.Start("SelectZone", line => Assert.False(line.StartsWith("! "), line));
+        Do("click SelectZoneVC.MyClickFunction 0 \"ThreeCards\"", Node("{\"cmd\":902,\"p\":{\"5\":\"u1\",\"u\":\"An\",\"6\":\"5000\",\"9\":0}}"),
+           Table, Node("{\"cmd\":20,\"tS\":10000,\"20\":[33,26,8]}"), "wait 1");
+        BaCayVC vc = Host.Get<BaCayVC>();
+        Assert.Equal(Enumerable.Repeat("gp_card_up", 3), Cards(vc.mePhom));
+        Do("click BaCayVC.latBai");
+        Assert.Equal(new[] { "9t", "7r", "3b" }, Cards(vc.mePhom));
     }
 }

@@ -243,4 +243,14 @@ public class BinhTests : System.IDisposable
         Server("{'cmd':4,'ec':200}");
         Assert.Equal("Hành động không hợp lệ", Text(PelviRexMess.instance.lblMess));
     }
+
+    [Fact]
+    public void AnAceKickerBeatsAQueenKickerSoKingsOverKingsIsNoBinhLung()
+    {
+        BinhVC vc = Begin();
+        // chi đầu K♠ K♦ A♣ 5♥ 3♠, chi giữa K♣ K♥ Q♣ 5♦ 3♦, chi cuối 7♠ 9♣ J♦
+        Server("{'cmd':20,'tA':60000,'20':[48,50,1,19,8,49,51,45,18,10,24,33,42]}");
+        Host.Handle("wait 2");
+        Assert.Equal(new[] { "Đôi", "Đôi", "Mậu thầu" }, Rows(vc));
+    }
 }

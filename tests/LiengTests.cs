@@ -211,4 +211,14 @@ public class LiengTests : System.IDisposable
         Node("""{"cmd":953,"tp":"0","ps":[{"5":"u1","20":[40,41,42]},{"5":"u2","20":[40,41,44]},{"5":"u4","20":[3,20,29]},{"5":"u3","20":[0,36,40]}]}""");
         Assert.Equal(new[] { " Sáp J", " Đẹp Trai ", "5 Át cụ", " Tịt lòi" }, Enumerable.Range(1, 4).Select(n => Seat(n).rankOfHand.GetComponent<UILabel>().text));
     }
+
+    [Fact]
+    public void ARaiseConfirmedWithTheSliderUntouchedSendsTheAmountShown()
+    {
+        AtTable();
+        Node("""{"cmd":956,"tA":15000,"mBR":"0","tp":"200","tP":{"5":"u1","6":"4900","cB":"0"},"fP":{"5":"u2","6":"2900","mB":"0","cB":"0","pGS":"0"}}""");
+        Host.Handle("click LiengVC.clickRaise");
+        Host.Handle("click LiengVC.clickConfimBet");
+        Assert.Equal(("100 $", "100"), (Text("_lbAllIn"), Sent().getString("v")));
+    }
 }

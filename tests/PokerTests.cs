@@ -193,4 +193,27 @@ public class PokerTests
         Assert.Null(Seat(1).player);
         NoErrors();
     }
+
+    [Fact]
+    public void ARaiseConfirmedAsShownAndMinusPlusStepTheSlider()
+    {
+        EnterHand();
+        P("""{"cmd":110,"tA":15000,"mB1":"100","tP":{"5":"u1","6":"50000","mU":"5000","cB":"0"}}""");
+        Host.Handle("click PockerVC.clickRaise");
+        Host.Handle("click PockerVC.clickConfimBet");
+        Assert.Equal(("200 $", "200"), (vc._lbAllIn.GetComponent<UILabel>().text, Sent().getString("v")));
+        foreach (string step in new[] { "clickRaise", "selectAdd", "selectAdd", "selectSub", "sliderChange", "clickConfimBet" })
+            Host.Handle("click PockerVC." + step);
+        Assert.Equal(("700 $", "700"), (vc._lbAllIn.GetComponent<UILabel>().text, Sent().getString("v")));
+        NoErrors();
+    }
+
+    [Fact]
+    public void SmallStacksShowAsTheyAre()
+    {
+        EnterHand();
+        P("""{"cmd":110,"tA":15000,"mB1":"100","tP":{"5":"u2","6":"40000","mU":"50","cB":"50"},"fP":{"5":"u3","6":"30000","mU":"0","cB":"100","16":"2"}}""");
+        Assert.Equal(("50 $", "0 $"), (Seat(2).money.text, Seat(3).money.text));
+        NoErrors();
+    }
 }

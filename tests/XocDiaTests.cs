@@ -263,4 +263,17 @@ public class XocDiaTests
         Node("{'cmd':4,'ec':34}");
         Assert.Equal("Bạn không phải nhà cái ", Message);
     }
+
+    [Fact]
+    public void TheSalePanelShowsTheChosenDoorsMarksAndSellsTheAmountShown()
+    {
+        Xocdia x = Table();
+        Others(3000, 2000);
+        Click("clickBanCuaLe");
+        Assert.Equal(("600 V", "1 K"), (Text(x.goMuc1.transform.GetChild(0).gameObject), Text(x.goMuc2.transform.GetChild(0).gameObject)));
+        Click("sendBanCua");
+        foreach (string step in new[] { "selectAdd", "sliderChange", "sendBanCua" })
+            Click(step);
+        Assert.Equal(("200 V", "2:0,2:200"), (Text(x._lbAllIn), string.Join(",", Sent(0, "63"))));
+    }
 }

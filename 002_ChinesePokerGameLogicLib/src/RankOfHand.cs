@@ -54,9 +54,9 @@ namespace ChinesePokerGameLogicLib
                     {
                         ECard selfCard = Kicker[n];
                         ECard otherCard = other.Kicker[n];
-                        if (selfCard.Rank.Value != otherCard.Rank.Value)
+                        if (selfCard.CompareTo(otherCard, new AceHighOrderByRankCompator()) != 0)
                         {
-                            return selfCard.Rank.Value > otherCard.Rank.Value ? 1 : -1;
+                            return selfCard.CompareTo(otherCard, new AceHighOrderByRankCompator()) > 0 ? 1 : -1;
                         }
                     }
 

@@ -317,12 +317,12 @@ public class BaCayVC : MonoBehaviour
 
     public void didem()
     {
-
+        GameInfo.uuidBC = UIButton.current.GetComponentInParent<playView>().player.uuid;
     }
 
     public void kecua()
     {
-
+        GameInfo.uuidBC = UIButton.current.GetComponentInParent<playView>().player.uuid;
     }
 
     public void batDau()
@@ -512,7 +512,7 @@ public class BaCayVC : MonoBehaviour
                     panelCuoc.SetActive(true);
                     goMoneyCuoc.transform.GetChild(0).GetComponent<UILabel>().text = "" + moneyBet;
                 }
-                int[] arrCardXH = { 1, 2, 3 };
+                int[] arrCardXH = ev.Parameters.getIntegerArray("20", null);
                 mePhom.GetComponent<TUPhom>().clearTuPhom();
                 mePhom.GetComponent<TUPhom>()._isBaCay = true;
                 mePhom.GetComponent<TUPhom>().arrNumberCards = arrCardXH;
@@ -1164,7 +1164,6 @@ public class BaCayVC : MonoBehaviour
     void resetSlider()
     {
         _goSliderBet.GetComponent<UISlider>().value = 0;
-        moneyBetGame = minMoneyBet;
         if (System.Convert.ToInt64(User.money) > 10 * GameInfo.betMoney)
         {
 
@@ -1184,7 +1183,7 @@ public class BaCayVC : MonoBehaviour
         goMuc1.transform.GetChild(0).GetComponent<UILabel>().text = convertMoneyRound(muc1);
         goMuc2.transform.GetChild(0).GetComponent<UILabel>().text = convertMoneyRound(muc2);
         goMuc3.transform.GetChild(0).GetComponent<UILabel>().text = convertMoneyRound(muc3);
-
+        moneyBetGame = minMoneyBet;
     }
     public void selectMuc1()
     {
@@ -1284,6 +1283,7 @@ public class BaCayVC : MonoBehaviour
         btn_Raise.SetActive(false);
         btn_ConFirmBet.SetActive(true);
         _goSliderBet.SetActive(true);
+        resetSlider();
     }
 
     public void clickConfimBet()

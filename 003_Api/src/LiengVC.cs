@@ -1248,13 +1248,13 @@ public class LiengVC : MonoBehaviour
 		}
 			Debug.Log ("maxMoneyBet : " + maxMoneyBet + " / minMoneyBet : " + minMoneyBet);
 			moneyBetGame = minMoneyBet;
-			_lbAllIn.GetComponent<UILabel> ().text = convertMoneyRound (minMoneyBet);
 			float old = (float)(0.8f * maxMoneyBet);
 			float midle = (float)(0.6f * maxMoneyBet);
 			float min = (float)(0.3f * maxMoneyBet);
 			goMuc1.transform.GetChild (0).GetComponent<UILabel> ().text = convertMoneyRound (old);
 			goMuc2.transform.GetChild (0).GetComponent<UILabel> ().text = convertMoneyRound (midle);
 			goMuc3.transform.GetChild (0).GetComponent<UILabel> ().text = convertMoneyRound (min);
+			_lbAllIn.GetComponent<UILabel> ().text = convertMoneyRound (minMoneyBet);
 	}
 	
 	public void selectMuc1 ()

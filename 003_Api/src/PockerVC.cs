@@ -634,14 +634,15 @@ public class PockerVC : MonoBehaviour
         goMuc1.transform.GetChild(0).GetComponent<UILabel>().text = convertMoneyRound(am);
         goMuc2.transform.GetChild(0).GetComponent<UILabel>().text = convertMoneyRound(ac);
         goMuc3.transform.GetChild(0).GetComponent<UILabel>().text = convertMoneyRound(ab);
+        sliderChange();
     }
     public void selectAdd()
     {
-        UnityEngine.Debug.Log("vao day");
+        _goSliderBet.GetComponent<UISlider>().value = _goSliderBet.GetComponent<UISlider>().value + 0.1f >= 1 ? 1 : _goSliderBet.GetComponent<UISlider>().value + 0.1f;
     }
     public void selectSub()
     {
-
+        _goSliderBet.GetComponent<UISlider>().value = _goSliderBet.GetComponent<UISlider>().value - 0.1f <= 0 ? 0 : _goSliderBet.GetComponent<UISlider>().value - 0.1f;
     }
     public void selectMuc1()
     {
@@ -1436,7 +1437,7 @@ public class PockerVC : MonoBehaviour
             string mone = Convert.ToInt64(value).ToString("0,0", System.Globalization.CultureInfo.InvariantCulture);
             if (mone.Length == 2)
             {
-                mone = Convert.ToInt32( mone) + "0";
+                mone = Convert.ToInt32( mone) + string.Empty;
             }
             return mone + " $";
         }

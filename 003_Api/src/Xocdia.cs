@@ -110,13 +110,13 @@ public class Xocdia : MonoBehaviour
         _lbAllIn.GetComponent<UILabel>().gradientTop = Color.white;
         _lbAllIn.GetComponent<UILabel>().text = "0 " + "V";
         _goSliderBet.GetComponent<UISlider>().value = 0;
-        moneyBetGame = minMoneyBet;
         float per_3 = 0.3f * (maxMoneyBet - minMoneyBet) + minMoneyBet;
         float per_6 = 0.6f * (maxMoneyBet - minMoneyBet) + minMoneyBet;
         float per_8 = 0.8f * (maxMoneyBet - minMoneyBet) + minMoneyBet;
 
         goMuc1.transform.GetChild(0).GetComponent<UILabel>().text = convertMoney(per_3);
         goMuc2.transform.GetChild(0).GetComponent<UILabel>().text = convertMoney(per_6);
+        moneyBetGame = minMoneyBet;
     }
 
     public void selectSub()
@@ -151,7 +151,7 @@ public class Xocdia : MonoBehaviour
         float result = 0;
         if (moneyRate < 1000)
         {
-            donvi = 0;
+            donvi = 1;
             nameDonvi = " V";
             if (moneyRate >= 100)
             {
@@ -2310,8 +2310,8 @@ public class Xocdia : MonoBehaviour
     public void clickBanCuaChan()
     {
         Util.Log("CLICK BAN CUA");
-        resetSlider();
         maxMoneyBet = even;
+        resetSlider();
         transfer[0] = 1;
         ten_Cua = "Bán cửa chẵn";
         goBanCua.SetActive(true);
@@ -2320,9 +2320,9 @@ public class Xocdia : MonoBehaviour
     public void clickBanCuaLe()
     {
         Util.Log("CLICK BAN CUA");
-        resetSlider();
         transfer[0] = 2;
         maxMoneyBet = odd;
+        resetSlider();
         ten_Cua = "Bán cửa lẻ";
         goBanCua.SetActive(true);
     }

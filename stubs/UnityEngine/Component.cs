@@ -34,6 +34,16 @@ namespace UnityEngine
             return list.ToArray();
         }
 
+        // The first on this object or up its parents (a placeholder gets none added).
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+                foreach (Component c in t.gameObject.components)
+                    if (c is T found && !c.destroyed)
+                        return found;
+            return default(T);
+        }
+
         internal virtual void ResetForClone(GameObject go)
         {
             gameObject = go;
