@@ -87,6 +87,8 @@ public static class Host
             Pot bet = seat.GetComponent<playView>().goMoneyBet.GetComponent<Pot>();
             bet.goPot.transform.parent = null;
             bet.goPot.transform.parent = bet.transform;
+            // its invite button (goMoiChoi) opens the invitation list
+            EventDelegate.Add(seat.GetComponent<playView>().goMoiChoi.GetComponent<UIButton>().onClick, seat.GetComponent<playView>().clickMoiChoi);
         }
         Component c = (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(controller).Invoke(root, null);
         controller.GetField("arrPlayerView")?.SetValue(c, seatViews);

@@ -191,6 +191,36 @@ public class LobbyTests
     }
 
     [Fact]
+    public void ATableEnteredFromTheRoomListShowsItsBetInItsTitle()
+    {
+        foreach (var (game, bet, answer, title) in new[] {
+            ("TLMN_DemLa", 2000, """{"cmd":13,"b":2000,"16":3,"18":[{"5":"u1","u":"An","6":"250000","9":0,"11":true}]}""", "TLMN Đếm Lá - bàn 2,000 $"),
+            ("Poker", 4000, """{"cmd":114,"16":1,"gD":{"b":4000,"mM":"40000","MM":"400000"}}""", "Poker - bàn 2,000/4,000 $") })
+        {
+            Start("SelectZone");
+            Do($"click SelectZoneVC.MyClickFunction 0 \"{game}\"");
+            Do($$"""plugin NodePlugin {"300":400,"401":[{"3":11,"b":{{bet}},"4":2,"13":4,"83":"{{bet * 10}}"}]}""");
+            Do("click SelectRoomVC.joinchild0");
+            Do("plugin NodePlugin " + answer);
+            Do("wait 0.5");
+            Assert.Equal(title, Host.Object("title").GetComponent<UILabel>().text);
+        }
+        NoErrors();
+    }
+
+    [Fact]
+    public void ALiengTableIsReachedFromTheLobbyWithItsWaitingPlayersInTheJoinAnswer()
+    {
+        Start("SelectZone");
+        Do("click SelectZoneVC.MyClickFunction 0 \"Lieng\"");
+        Do("""plugin NodePlugin {"cmd":951,"b":100,"16":1,"ps":[{"5":"u2","u":"Binh","6":"3000","9":2}],"wP":[{"5":"u4","u":"Dung","6":"900","9":3}]}""");
+        Do("""plugin NodePlugin {"cmd":954,"p":{"5":"u1","u":"An","6":"5000","9":1}}""");
+        Do("wait 0.5");
+        Assert.Equal(("GameLieng", "Liêng - bàn 100 $"), (Application.loadedLevelName, Host.Object("title").GetComponent<UILabel>().text));
+        NoErrors();
+    }
+
+    [Fact]
     public void QuickPlayOffersTheAffordableTablesAndLeavingGoesBackToTheLobby()
     {
         RoomList(0);

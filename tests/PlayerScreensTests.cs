@@ -157,8 +157,7 @@ public class PlayerScreensTests
         Do("click DoiThuongVC.SendListItemChuyenKhoan");
         Assert.Equal((502, 3), (Cmd, Sent.getInteger("27")));
         Plugin("CashoutPlugin", """{"cmd":502,"27":3,"64":[{"1":31,"2":"1tr","3":"1","4":"1"},{"1":32,"2":"2tr","3":"2","4":"2"}]}""");
-        Child(Prizes[1], 0).name = "ck2";
-        Do("click DoiThuongVC.clickListennerChuyenKhoan @ck2");
+        Press(Prizes[1], 0);
         Assert.True(ChuyenKhoanScript.instance.gameObject.activeSelf);
         foreach (string typed in new[] { "tfChuTaiKhoan NGUYEN VAN AN", "tfSoTaiKhoan 0123456789", "tfNganHang VCB", "tfChiNhanh Ha Noi", "tfDienThoai 0909888777" })
             Do("type " + typed);
@@ -168,7 +167,7 @@ public class PlayerScreensTests
         Assert.Equal((3, 32, "0909888777", "0123456789", "NGUYEN VAN AN", "VCB", "Ha Noi"),
             (data.getInteger("1"), data.getInteger("4"), data.getString("3"), data.getString("5"), data.getString("6"), data.getString("7"), data.getString("8")));
         Plugin("CashoutPlugin", """{"cmd":500,"6":"10000"}""");
-        Assert.True(D.panelDoithanhcong.activeSelf);
+        Assert.StartsWith("Chúc mừng bạn đã đổi thưởng thành công gói 2tr.", D.lbDoithanhcong.text);
         Assert.Equal("10,000 $", D.lblMoney.text);
         NoErrors();
     }

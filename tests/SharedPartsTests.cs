@@ -31,6 +31,9 @@ public class SharedPartsTests : System.IDisposable
     static string Text(GameObject go) => go.GetComponent<UILabel>().text;
     static string Mess => Text(PelviRexMess.instance.lblMess);
 
+    // the empty seat Ghe3's invite button, as the player taps it
+    static void Invite() { Host.Object("Ghe3").GetComponent<playView>().goMoiChoi.GetComponent<UIButton>().OnClick(); Host.Handle("wait 0.1"); }
+
     const string An = "{'5':'u1','u':'An','6':'50000','9':2,'11':true}", Binh = "{'5':'u2','u':'Binh','6':'30000','9':3}";
 
     // The Tiến Lên table entered as the program does (the zone list's button, then the join answer), my hand dealt.
@@ -71,8 +74,8 @@ public class SharedPartsTests : System.IDisposable
     [Fact]
     public void TheInviteListComesFromTheServerAndOnlyThoseStillTickedAreInvited()
     {
-        BinhVC vc = Begin();
-        DanhSachMoiChoi.instance.setShow(vc.gameObject);   // the table's invite button
+        Begin();
+        Invite();
         PluginRequest asked = (PluginRequest)Host.Server.Requests.Last();
         Assert.Equal((511, 3, 7), (asked.Parameters.getInteger("cmd"), asked.ZoneId, asked.RoomId));
         Server("{'cmd':511,'93':[{'5':'Chi','u':'Chi'},{'5':'Dung','u':'Dung'}]}");
@@ -89,6 +92,14 @@ public class SharedPartsTests : System.IDisposable
         Assert.Equal(new[] { "Dung" }, invite.UserNames);
         Assert.Equal("invite|Bàn 7|3|7|An|ChinesePoker|LobbyChinesePokerPlugin|Binh", invite.Message);
         Assert.False(list.gameObject.activeSelf);
+
+        Invite();                                          // again, and nobody ticked this time
+        int shown = output.Count;
+        Server("{'cmd':511,'93':[{'5':'Chi','u':'Chi'},{'5':'Dung','u':'Dung'}]}");
+        Assert.Single(output.Skip(shown), l => l.EndsWith(" = Dung"));   // drawn once
+        Host.Handle("click DanhSachMoiChoi.SendInvite");
+        Assert.Equal("Chọn người cần mời chơi.", Mess);
+        Assert.Same(invite, Host.Server.Requests.Last(r => r is PrivateMessageRequest));
     }
 
     [Fact]
@@ -131,7 +142,7 @@ public class SharedPartsTests : System.IDisposable
     public void NobodyTickedOrTheSameBetOnlySaySoAndSendNothing()
     {
         BinhVC vc = Begin();
-        DanhSachMoiChoi.instance.setShow(vc.gameObject);
+        Invite();
         EsObject none = new EsObject();                    // an empty list (JSON's [] would come as numbers)
         none.setInteger("cmd", 511);
         none.setEsObjectArray("93", new EsObject[0]);

@@ -30,6 +30,7 @@ public class DanhSachMoiChoi : MonoBehaviour {
 		panelDanhSachMoiChoi.transform.localPosition = new Vector3 (0, 0, 0);
 		panelDanhSachMoiChoi.transform.localScale = new Vector3 (1, 1, 1);
 		goSocket = GameObject.Find ("PelviRexSocket");
+		goSocket.GetComponent<PelviRexSocket> ().MyEventPluginMessage -= new PelviRexSocket.DelegatePluginMessageOnProcess (onPluginMessageEvent);
 		goSocket.GetComponent<PelviRexSocket> ().MyEventPluginMessage += new PelviRexSocket.DelegatePluginMessageOnProcess (onPluginMessageEvent);
 		goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.GetListInvite(GameInfo.zoneID,GameInfo.roomID));
 	}
@@ -143,6 +144,7 @@ public class DanhSachMoiChoi : MonoBehaviour {
 			        "invite|"+GameInfo.name_banchoi_select+"|" + GameInfo.zoneID.ToString () + "|" +
 			                                                                         GameInfo.roomID.ToString () + "|" + User.userName
 			                 +"|"+ GameInfo.gameName +"|"+ GameInfo.name_plugin_select+"|"+GameInfo.name_zone_select));
+			listInvited.Clear();
 		}
 		else
 		{

@@ -168,7 +168,7 @@ public class DoiThuongVC : MonoBehaviour
                     Debug.Log("url " + edCard.getString("5", string.Empty) + "/" + card.transform.GetChild(5).gameObject.name);
                     WWW www = new WWW(edCard.getString("5", string.Empty));
                     StartCoroutine(GetImageUrl(www, card.transform.GetChild(5).gameObject));
-                    EventDelegate.Add(card.transform.GetChild(0).GetComponent<UIButton>().onClick, clickListennerVatPham);
+                    EventDelegate.Add(card.transform.GetChild(0).GetComponent<UIButton>().onClick, type_list == 1 ? new EventDelegate.Callback(clickListennerChuyenKhoan) : clickListennerVatPham);
                 } 
                 card.transform.parent = gridTuyen.transform;
                 card.transform.localScale = new Vector3(1, 1, 1);
@@ -289,6 +289,7 @@ public class DoiThuongVC : MonoBehaviour
         tempEdXacNhan = GameInfo.listCardOut[val];
         ChuyenKhoanScript.instance.setShow(gameObject);
         ChuyenKhoanScript.item_id = tempEdXacNhan.getInteger("1");
+        tempName = tempEdXacNhan.getString("2", string.Empty);
     }
     /// <summary>
     /// action xac nhan de nghi doi the
@@ -375,6 +376,7 @@ public class DoiThuongVC : MonoBehaviour
         SendListItem(5);
     }
     public void SendListItem(int type){
+        type_list = 0;
         switch (type)
         {
             case 2:

@@ -599,6 +599,7 @@ public class SelectRoomVC : MonoBehaviour {
 					case 13:
 						
 						GameInfo.minbet = ev.Parameters.getInteger("b");
+						GameInfo.betMoney = ev.Parameters.getInteger("b");
 						
 						GameInfo.rangeBetting = ev.Parameters.getIntegerArray("88",null);
 						GameInfo.hasBanker=ev.Parameters.getBoolean("58",false);		
@@ -1135,6 +1136,7 @@ public class SelectRoomVC : MonoBehaviour {
 				
 				EsObject ob = esob.getEsObject("gD",null);					
 				GameInfo.minbet = ob.getInteger("b",0);	
+				GameInfo.betMoney = ob.getInteger("b",0);
 				GameInfo.minMoney = ob.getString("mM",string.Empty);
 				GameInfo.maxMoney = ob.getString("MM",string.Empty);
 				

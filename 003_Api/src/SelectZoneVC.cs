@@ -1709,7 +1709,7 @@ public class SelectZoneVC : MonoBehaviour
                     arrPlayer.Add(newPlayer);
                 }
             }
-            EsObject[] arrPlayerWait = ev.Parameters.getEsObjectArray("wPs");
+            EsObject[] arrPlayerWait = ev.Parameters.getEsObjectArray("wP");
             if (arrPlayerWait != null)
             {
                 for (int i = 0; i < arrPlayerWait.Length; i++)

@@ -113,4 +113,10 @@ public class playView : MonoBehaviour {
 	{
 		goUserInfo.SetActive(false);
 	}
+
+	// the empty seat's invite button: the invitation list over this table
+	public void clickMoiChoi()
+	{
+		DanhSachMoiChoi.instance.setShow(transform.root.gameObject);
+	}
 }
