@@ -5,13 +5,20 @@
 //   join <zoneId> <roomId> | leave  a join-room / leave-room event
 //   private|public <user> <text>    a chat message
 //   click <Type>.<method> [@button] [json args...]   a click on a handler, UIButton.current set to @button
+//   tap <object>                    a tap on the UIButton on that object ("Ghe3/goMoiChoi": a path)
 //   type <object> <text>            text typed into the UIInput on that object
-//   wait <seconds>                  game time passes
-// It prints each request the client sends ("-> ...") and each label whose text changes ("label path = text").
+//   slide <object> <value>          the UISlider on that object moved to value (0..1)
+//   card <n>                        a tap on my card whose index is n
+//   drag <n> [<m>]                  my card n dragged onto my card m (or onto no card)
+//   load <scene>                    loads that scene (in the place of Login, which is not in this code)
+//   wait <seconds>                  game time passes, and as much real time, frame by frame
+// It prints each request the client sends ("-> ..."), each label whose text changes ("label path = text"), each
+// sprite whose sprite changes ("sprite path = name") and each exception a script throws ("! ...").
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Text.Json;
 using Telsarex.Electroserver5.Api;
 using UnityEngine;
@@ -51,16 +58,33 @@ public static class Host
         Server.RequestReceived += m => print("-> " + m);
         UILabel.TextChanged -= OnLabel;
         UILabel.TextChanged += OnLabel;
+        UISprite.SpriteChanged -= OnSprite;
+        UISprite.SpriteChanged += OnSprite;
+        // the chat panel's prefab: its script with its text input, and a quick-chat button
+        ChatPanel((GameObject)Resources.Load("pf_panel_chat"));
         Application.LoadLevel(scene);
-        PlayerLoop.Tick(Frame);
+        Tick();
     }
 
-    static void OnLabel(UILabel label)
+    static void OnLabel(UILabel label) => print("label " + Path(label) + " = " + label.text);
+
+    static void OnSprite(UISprite sprite) => print("sprite " + Path(sprite) + " = " + sprite.spriteName);
+
+    static string Path(Component c)
     {
-        string path = label.name;
-        for (Transform t = label.transform.parent; t != null; t = t.parent)
+        string path = c.name;
+        for (Transform t = c.transform.parent; t != null; t = t.parent)
             path = t.name + "/" + path;
-        print("label " + path + " = " + label.text);
+        return path;
+    }
+
+    // One frame, then what the scripts threw in it.
+    static void Tick()
+    {
+        PlayerLoop.Tick(Frame);
+        foreach (Exception e in PlayerLoop.Exceptions)
+            print("! " + e);
+        PlayerLoop.Exceptions.Clear();
     }
 
     // Blank objects name1..nameN under parent, as the scene's own would be.
@@ -111,9 +135,52 @@ public static class Host
         // the lobby chat's grid sits in its scroll view (a panel)
         if (c is SelectZoneVC lobby)
             lobby.gridChatRoom.transform.parent = Blanks("scrollChat", 1, root.transform)[0].transform;
-        // the lucky wheel's spin (its TweenRotation) ends in finishQuay, as the scene wires it
         if (c is VongQuayGiaiDenVC wheel)
-            EventDelegate.Add(wheel.go_banhxe.GetComponent<TweenRotation>().onFinished, wheel.finishQuay);
+            Wheel(wheel);
+        // the panels the scene carries, each with its own script; those that wait to be asked are hidden
+        foreach (string hidden in new[] { "go_panelChangeBet", "go_askuser", "panel_askFriend", "pf_VongQuayGiaiDen" })
+            Part(c, hidden)?.SetActive(false);
+        if (!(c is Xocdia))   // Xóc Đĩa makes its chat panel from the prefab
+            foreach (string chat in new[] { "goChat", "goChat222" })
+                if (Part(c, chat) is GameObject panel)
+                    ChatPanel(panel).name = "pf_panel_chat";
+        if (Part(c, "go_panelChangeBet") is GameObject changeBet)
+        {
+            ChangeMucCuoc bet = changeBet.AddComponent<ChangeMucCuoc>();
+            Slider(bet, "go_slider", "OnChangeMucCuoc");
+        }
+        if (Part(c, "panel_askFriend") is GameObject askFriend)
+            askFriend.AddComponent<PopupScript>();
+        if (Part(c, "gO_Help") is GameObject help)
+        {
+            help.AddComponent<Help>();
+            foreach (string button in new[] { "bt_viber", "bt_whatapp", "bt_mail" })
+                Blanks(button, 1, help.transform);
+        }
+        if (Part(c, "pf_VongQuayGiaiDen") is GameObject wheelPanel)
+            Wheel(wheelPanel.AddComponent<VongQuayGiaiDenVC>());
+        // the sliders run their handlers when moved
+        Slider(c, "_goSliderBet", "sliderChange");
+        Slider(c, "_goSliderMua", "sliderChangeMuaVao");
+    }
+
+    static GameObject Part(object owner, string field) => owner.GetType().GetField(field)?.GetValue(owner) as GameObject;
+
+    // the lucky wheel's spin (its TweenRotation) ends in finishQuay, as the scene wires it
+    static void Wheel(VongQuayGiaiDenVC wheel) =>
+        EventDelegate.Add(wheel.go_banhxe.GetComponent<TweenRotation>().onFinished, wheel.finishQuay);
+
+    static GameObject ChatPanel(GameObject panel)
+    {
+        panel.AddComponent<TapPannelChat>();
+        Blanks("Nhanh lên!", 1, panel.transform)[0].AddComponent<ButtonChat>();   // named after what it says
+        return panel;
+    }
+
+    static void Slider(object owner, string field, string handler)
+    {
+        if (Part(owner, field) is GameObject slider)
+            EventDelegate.Add(slider.GetComponent<UISlider>().onChange, () => owner.GetType().GetMethod(handler).Invoke(owner, null));
     }
 
     // The scene's controller, or another component of that type in the scene or on the socket.
@@ -155,8 +222,13 @@ public static class Host
                 case "private": Server.SendPrivateMessage(words[1], words.Length > 2 ? words[2] : ""); break;
                 case "public": Server.SendPublicMessage(words[1], words.Length > 2 ? words[2] : ""); break;
                 case "click": Click(rest); break;
+                case "tap": Object(words[1]).GetComponent<UIButton>().OnClick(); break;
                 case "type": Object(words[1]).GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
-                case "wait": PlayerLoop.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), Frame); break;
+                case "slide": Slide(Object(words[1]).GetComponent<UISlider>(), Number(words[2])); break;
+                case "card": Card(int.Parse(words[1])).OnClick(); break;
+                case "drag": Drag(Card(int.Parse(words[1])), words.Length > 2 ? Card(int.Parse(words[2].Trim())) : null); break;
+                case "load": Application.LoadLevel(words[1]); break;
+                case "wait": Wait(Number(words[1])); break;
                 default: print("? " + line); return;
             }
         }
@@ -164,11 +236,59 @@ public static class Host
         {
             print("! " + (e is TargetInvocationException ? e.InnerException : e));
         }
-        PlayerLoop.Tick(Frame);
-        foreach (Exception e in PlayerLoop.Exceptions)
-            print("! " + e);
-        PlayerLoop.Exceptions.Clear();
+        Tick();
     }
+
+    static float Number(string text) => float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+
+    // Frame by frame, game time goes no faster than the clock (Loadding fills its bar on a System.Timers.Timer).
+    static void Wait(float seconds)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (double passed = 0; seconds - passed > 1e-6; )
+        {
+            float step = (float)Math.Min(Frame, seconds - passed);
+            Tick();
+            passed += step;
+            int ahead = (int)(passed * 1000 - clock.ElapsedMilliseconds);
+            if (ahead > 0)
+                Thread.Sleep(ahead);
+        }
+    }
+
+    static void Slide(UISlider slider, float value)
+    {
+        slider.value = value;
+        EventDelegate.Execute(slider.onChange);
+    }
+
+    // My card with that index: one I can touch in my hand, not in a seat's view of the others' cards.
+    static TUCard Card(int index)
+    {
+        foreach (TUCard card in GameObject.Find(Application.loadedLevelName).transform.GetComponentsInChildren<TUCard>())
+            if (card.indexCard == index && !card.isDisTouch && card.GetComponentInParent<playView>() == null)
+                return card;
+        throw new ArgumentException("no card " + index + " in my hand");
+    }
+
+    // A drag as NGUI and the 2D physics deliver it: the drag starts, the card moves onto the other one and its
+    // collider enters the other's, the drag ends, the two part. Onto no card: it is let go above the hand.
+    static void Drag(TUCard card, TUCard onto)
+    {
+        TUCardSubContain contact = card.goSubContain.GetComponent<TUCardSubContain>();
+        BoxCollider2D other = onto?.goSubContain.GetComponent<BoxCollider2D>();
+        Send(card, "OnDragStart");
+        card.transform.localPosition = onto?.transform.localPosition ?? card.transform.localPosition + new Vector3(0, 1000, 0);
+        if (other != null)
+            Send(contact, "OnTriggerEnter2D", other);
+        Send(card, "OnDrag");
+        Send(card, "OnDragEnd");
+        if (other != null)
+            Send(contact, "OnTriggerExit2D", other);
+    }
+
+    static void Send(Component target, string message, params object[] args) =>
+        target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
 
     static void Click(string text)
     {

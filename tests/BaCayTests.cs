@@ -108,7 +108,6 @@ public class BaCayTests
     public void ChatAndAutoLeaveAtTheEndOfTheHandReturnToTheRoomList()
     {
         BaCayVC vc = Open();
-        vc.goChat.GetComponent<TapPannelChat>();   // the chat panel's own script, as its prefab has it
         Do(Table, "click BaCayVC.clickChat", "type goText chao ca nha", "click TapPannelChat.sendChat");
         var chat = (PublicMessageRequest)Host.Server.Requests.Last();
         Assert.Equal((7, "chao ca nha", false), (chat.RoomId, chat.Message, vc.goChat.activeSelf));

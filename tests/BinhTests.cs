@@ -35,25 +35,6 @@ public class BinhTests : System.IDisposable
     static void Server(string json) => Host.Handle("plugin NodePlugin " + json.Replace('\'', '"'));
     static EsObject Last => ((PluginRequest)Host.Server.Requests.Last()).Parameters;
 
-    static void Call(object target, string method, params object[] args) =>
-        target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
-
-    // A drag as NGUI and the 2D physics deliver it: the card's drag start, its collider entering the card
-    // dropped on (to = -1: dropped on nothing), the drag end, the two cards parting.
-    static void Drag(BinhVC vc, int from, int to)
-    {
-        TUCard[] all = new[] { vc.chiDau, vc.chiGiua, vc.chiCuoi }.SelectMany(r => r.GetComponent<TUPhom>().arrCards).Select(c => c.GetComponent<TUCard>()).ToArray();
-        TUCard card = all.First(c => c.indexCard == from);
-        TUCardSubContain contact = card.goSubContain.GetComponent<TUCardSubContain>();
-        BoxCollider2D other = to < 0 ? null : all.First(c => c.indexCard == to).goSubContain.GetComponent<BoxCollider2D>();
-        Call(card, "OnDragStart");
-        if (other != null)
-            Call(contact, "OnTriggerEnter2D", other);
-        Call(card, "OnDragEnd");
-        if (other != null)
-            Call(contact, "OnTriggerExit2D", other);
-        PlayerLoop.Tick(Host.Frame);
-    }
 
     [Fact]
     public void JoiningSeatsThePlayersListAndJoinsAndLeavesUpdateTheSeats()
@@ -98,7 +79,7 @@ public class BinhTests : System.IDisposable
         BinhVC vc = Begin();
         Server(Deal);
         Host.Handle("wait 2");
-        Drag(vc, 4, 33);                                  // the 2♠ of chi đầu onto the 9♣ of chi cuối
+        Host.Handle("drag 4 33");                         // the 2♠ of chi đầu onto the 9♣ of chi cuối
         Assert.Equal(new[] { 32, 4, 8 }, Cards(vc.chiCuoi));
         Assert.Equal(new[] { "Tứ quý", "Cù lũ", "Mậu thầu" }, Rows(vc));
 
@@ -148,19 +129,15 @@ public class BinhTests : System.IDisposable
     {
         BinhVC vc = Begin();
         Host.Handle("click BinhVC.clickChat");
-        vc.goChat.GetComponent<TapPannelChat>();          // the chat panel of the scene
         Host.Handle("type goText Chào cả bàn");
         Host.Handle("click TapPannelChat.sendChat");
         Assert.Equal("Chào cả bàn", ((PublicMessageRequest)Host.Server.Requests.Last()).Message);
         Host.Handle("public u2 Xin chào");
         Assert.Equal("Xin chào", Text(Seat(2).goTapChat.GetComponent<TapChat>().lblChat));
 
-        // the owner's panel (its ChangeMucCuoc) asks for a new bet; the panel and the question are hidden in the scene
-        vc.go_panelChangeBet.SetActive(false); vc.go_askuser.SetActive(false);
-        vc.go_panelChangeBet.AddComponent<ChangeMucCuoc>();
+        // the owner's panel (its ChangeMucCuoc) asks for a new bet
         Host.Handle("click BinhVC.OnShowChangeBet");
-        vc.go_panelChangeBet.GetComponent<ChangeMucCuoc>().go_slider.GetComponent<UISlider>().value = 0.3f;
-        Host.Handle("click ChangeMucCuoc.OnChangeMucCuoc");
+        Host.Handle("slide go_slider 0.3");
         Host.Handle("click ChangeMucCuoc.OnSendToChangeBet");
         Assert.Equal((30, 31, 1000), (Last.getInteger("cmd"), Last.getInteger("28"), Last.getInteger("b")));
         Server("{'cmd':129,'b':1000,'u':'An'}");
@@ -219,15 +196,14 @@ public class BinhTests : System.IDisposable
         BinhVC vc = Begin();
         Server(Deal);
         Host.Handle("wait 2");
-        Drag(vc, 48, 8);                                  // a K of chi đầu for the 3 of chi cuối: K K K 3 2 < Q Q Q J J
+        Host.Handle("drag 48 8");                         // a K of chi đầu for the 3 of chi cuối: K K K 3 2 < Q Q Q J J
         Assert.Equal(new[] { "Binh lủng", "Binh lủng", "Binh lủng" }, Rows(vc));
         Assert.False(vc._btnBaoLang.activeSelf);
 
         GameObject nine = vc.chiCuoi.GetComponent<TUPhom>().arrCards[0];
         Vector3 place = nine.GetComponent<TUCard>().currentPosLocal;
         Host.Handle("wait 1");
-        nine.transform.localPosition = new Vector3(99, 99, 0);
-        Drag(vc, 32, -1);
+        Host.Handle("drag 32");
         Assert.Equal(place, nine.transform.localPosition);
         Assert.Equal(new[] { 32, 33, 48 }, Cards(vc.chiCuoi));
     }

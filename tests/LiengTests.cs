@@ -130,13 +130,12 @@ public class LiengTests : System.IDisposable
         Assert.Equal("xin chao", Seat(2).goTapChat.GetComponent<TapChat>().lblChat.GetComponent<UILabel>().text);
         Assert.True(Seat(2).goTapChat.activeSelf);
         Host.Handle("click LiengVC.clickChat");
-        Assert.True(Shown("goChat"));
-        Host.Get<LiengVC>().goChat.GetComponent<TapPannelChat>();    // the chat panel's own script, as in its prefab
+        Assert.True(Host.Get<LiengVC>().goChat.activeSelf);
         Host.Handle("type goText chao ca ban");
         Host.Handle("click TapPannelChat.sendChat");
         var said = (PublicMessageRequest)Host.Server.Requests.Last();
         Assert.Equal(("chao ca ban", 7, 3), (said.Message, said.RoomId, said.ZoneId));
-        Assert.False(Shown("goChat"));
+        Assert.False(Host.Get<LiengVC>().goChat.activeSelf);
 
         Host.Handle("click LiengVC.autoOut");
         Assert.Equal("lg_check_on", Host.Object("btnAuto").transform.GetChild(0).GetComponent<UISprite>().spriteName);
@@ -185,12 +184,11 @@ public class LiengTests : System.IDisposable
         AtTable();
         Node("""{"cmd":955,"20":[0,5,10]}""");
         Host.Handle("wait 0.5");
-        List<GameObject> cards = Host.Object("mePhom").GetComponent<TUPhom>().arrCards;
-        foreach (int i in new[] { 0, 0, 0, 1 })
-            cards[i].GetComponent<TUCard>().OnClick();
+        foreach (int card in new[] { 0, 0, 0, 5 })
+            Host.Handle("card " + card);
         Assert.Equal(new[] { "1b", "2t", "gp_card_up" }, Cards(Host.Object("mePhom")));
         Assert.True(Shown("btn_LatBai"));
-        cards[2].GetComponent<TUCard>().OnClick();
+        Host.Handle("card 10");
         Assert.False(Shown("btn_LatBai"));
     }
 

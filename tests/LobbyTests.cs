@@ -96,8 +96,7 @@ public class LobbyTests
         Do("""plugin RemittancePlugin {"cmd":93,"111":["binh","binh2"]}""");
         Z.gridUserGoiY.transform.GetChild(1).GetChild(0).GetComponent<UIButton>().OnClick();
         Assert.Equal("binh2", Z.tfTenNguoiNhan.value);
-        Z._goSliderBet.GetComponent<UISlider>().value = 0.2f;
-        Do("click SelectZoneVC.sliderChange");
+        Do("slide _goSliderBet 0.2");
         Assert.Equal(("50 K", "45 K"), (Z._lbAllIn.GetComponent<UILabel>().text, Z.goTextMoneyNhan.GetComponent<UILabel>().text));
         Do("click SelectZoneVC.sendChuyenTien");
         Assert.Equal(("RemittancePlugin", 91, "binh2", 50000), (Sent.PluginName, Sent.Parameters.getInteger("cmd"), Sent.Parameters.getString("u"), Sent.Parameters.getInteger("6")));

@@ -17,7 +17,7 @@ public class PhomTests
     static string Mess => Text(PelviRexMess.instance.lblMess);
     static EsObject Sent => ((PluginRequest)Host.Server.Requests.Last()).Parameters;
     static void Node(string json) => Host.Handle("plugin NodePlugin " + json.Replace('\'', '"'));
-    static void Pick(string card) => Hand.arrCards.First(c => c.GetComponent<TUCard>().nameCard == card).GetComponent<TUCard>().OnClick();
+    static void Pick(string card) => Host.Handle("card " + Hand.arrCards.Select(c => c.GetComponent<TUCard>()).First(c => c.nameCard == card).indexCard);
 
     static List<string> output;
 
@@ -163,7 +163,6 @@ public class PhomTests
     {
         Enter();
         Host.Handle("click PhomVC.clickChat");
-        Vc.goChat.GetComponent<TapPannelChat>();   // the chat panel's script, as the prefab has it
         Host.Handle("type goText xin chao");
         Host.Handle("click TapPannelChat.sendChat");
         Assert.Equal("xin chao", ((PublicMessageRequest)Host.Server.Requests.Last()).Message);

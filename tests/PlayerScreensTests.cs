@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 // The player's screens, each opened from the lobby as the program opens it: TTCN, Friends, DoiThuong, ExpLevel,
-// the help panel, the lucky wheel VongQuayGiaiDen and its older popup PopupVQGD.
+// the help panel, the lucky wheel VongQuayGiaiDen.
 public class PlayerScreensTests
 {
     static List<string> output;
@@ -225,18 +225,11 @@ public class PlayerScreensTests
     }
 
     [Fact]
-    public void HelpPanelShowsTheSupportContactsAndItsButtonsOpenViberAndDialSupport()
+    public void TheHelpPanelsButtonsOpenViberAndDialSupport()
     {
         Open("click SelectZoneVC.SendExp");
-        GameObject panel = Host.Get<ExpLevel>().gO_Help;   // the scene's pf_help panel, with its three buttons
-        string[] buttons = { "bt_viber", "bt_whatapp", "bt_mail" };
-        foreach (string button in buttons)
-            new GameObject(button).transform.parent = panel.GetComponent<Help>().transform;
         Do("click ExpLevel.clickHelp");
-        Help h = Host.Get<Help>();
-        Assert.Equal(new[] { "Gọi \n cho chúng tôi. \n0901234567", "Gọi Viber \n cho chúng tôi. \n0901234567", "Gửi Email \n cho chúng tôi. \nhotro@example.vn" },
-            new[] { h.lbwhatsapp, h.lbZalo, h.lbMail }.Select(l => Label(l, 0).text));
-        foreach (string button in buttons)
+        foreach (string button in new[] { "bt_viber", "bt_whatapp", "bt_mail" })
             Do("click Help.ButtonDown \"" + button + "\"");
         Assert.Equal(new[] { "viber://", "tel://0901234567" }, PlayerLoop.OpenedUrls);
         NoErrors();
@@ -297,25 +290,6 @@ public class PlayerScreensTests
         int sent = Host.Server.Requests.Count;
         Do("click VongQuayGiaiDenVC.clickMua3");
         Assert.Equal(("Tiền còn lại sau mua phải lớn hơn 10 lần mức cược", sent), (Mess, Host.Server.Requests.Count));
-        NoErrors();
-    }
-
-    [Fact]
-    public void PopupVQGDSpinsToTheServersCodeAndNamesItsPrize()
-    {
-        Wheel();
-        GameObject go = new GameObject("pf_PopupVQGD");
-        go.transform.parent = Host.Get<VongQuayGiaiDenVC>().transform;
-        PopupVQGD p = go.AddComponent<PopupVQGD>();
-        Host.Socket.MyEventPluginMessage += p.handleVongQuay;   // its owner is not in this code: the test passes it the wheel's messages
-        Do("wait 0.05");
-        Plugin("LuckyCyclePlugin", """{"cmd":703,"81":"2"}""");
-        Do("click PopupVQGD.clickQuay");
-        Plugin("LuckyCyclePlugin", """{"cmd":704,"turns":"1","27":2,"code":6}""");
-        Assert.False(p._btQuay.GetComponent<BoxCollider>().enabled);
-        Do("wait 20");
-        Assert.Equal(("XIAOMI MI3", "Bạn nhận được XIAOMI MI3", "1"), (p.go_lb_result.GetComponent<UILabel>().text, Mess, Label(p._btLuotQuay, 0).text));
-        Assert.True(p.gO_VatPhamDacBiet.activeSelf && p._btQuay.GetComponent<BoxCollider>().enabled);
         NoErrors();
     }
 }

@@ -45,8 +45,7 @@ public class PokerTests
 
         Host.Handle("click PockerVC.clickSitDown 1");          // no money on this table yet: the buy-in first
         Assert.True(vc.goUserMua.activeSelf);
-        vc._goSliderMua.GetComponent<UISlider>().value = 0.25f;
-        Host.Handle("click PockerVC.sliderChangeMuaVao");
+        Host.Handle("slide _goSliderMua 0.25");
         Assert.Equal("3,250 $", vc.lblMoneyBuyChange.text);
         Assert.Equal("46,750 $", vc.goTextTitleMua.GetComponent<UILabel>().text);
         Host.Handle("click PockerVC.sendMuaVao");
@@ -156,7 +155,10 @@ public class PokerTests
         Host.Handle("public u2 xin chao");
         Assert.Equal("xin chao", Seat(2).goTapChat.GetComponent<TapChat>().lblChat.GetComponent<UILabel>().text);
         Host.Handle("click PockerVC.clickChat");
-        Assert.True(vc.goChat222.activeSelf);
+        Host.Handle("type goText chao ca ban");
+        Host.Handle("click TapPannelChat.sendChat");
+        Assert.Equal("chao ca ban", ((PublicMessageRequest)Host.Server.Requests.Last()).Message);
+        Assert.False(vc.goChat222.activeSelf);
 
         Host.Handle("click PockerVC.autoOut");
         Assert.Equal("lg_check_on", vc.btnAuto.transform.GetChild(0).GetComponent<UISprite>().spriteName);

@@ -32,7 +32,7 @@ public class SharedPartsTests : System.IDisposable
     static string Mess => Text(PelviRexMess.instance.lblMess);
 
     // the empty seat Ghe3's invite button, as the player taps it
-    static void Invite() { Host.Object("Ghe3").GetComponent<playView>().goMoiChoi.GetComponent<UIButton>().OnClick(); Host.Handle("wait 0.1"); }
+    static void Invite() { Host.Handle("tap Ghe3/goMoiChoi"); Host.Handle("wait 0.1"); }
 
     const string An = "{'5':'u1','u':'An','6':'50000','9':2,'11':true}", Binh = "{'5':'u2','u':'Binh','6':'30000','9':3}";
 
@@ -54,11 +54,7 @@ public class SharedPartsTests : System.IDisposable
     {
         BinhVC vc = Begin();
         Host.Handle("click BinhVC.clickChat");
-        vc.goChat.name = "pf_panel_chat";                // the scene's chat panel, an instance of that prefab
-        GameObject quick = new GameObject("Nhanh lên!");   // a quick-chat button is named after what it says
-        quick.transform.parent = vc.goChat.transform;
-        quick.AddComponent<ButtonChat>();
-        Host.Handle("click ButtonChat.OnClick");
+        Host.Handle("click ButtonChat.OnClick");          // a quick-chat button, named after what it says
         PublicMessageRequest sent = (PublicMessageRequest)Host.Server.Requests.Last();
         Assert.Equal(("Nhanh lên!", 3, 7), (sent.Message, sent.ZoneId, sent.RoomId));
         Assert.False(vc.goChat.activeSelf);
@@ -106,15 +102,13 @@ public class SharedPartsTests : System.IDisposable
     public void AFriendRequestAtTheTableZoomsItsPopupOpenAndPopupScriptZoomsItShut()
     {
         BinhVC vc = Begin();
-        vc.panel_askFriend.SetActive(false);               // hidden in the scene until asked
         Server("{'1':34,'3':'Chi'}");                      // a notice (key 1) of type 34: Chi asks me
         Assert.True(vc.panel_askFriend.activeSelf);
         Assert.Equal("Bạn đã nhận được lời mời kết bạn từ Chi", Text(vc.panel_askFriend.transform.GetChild(0).gameObject));
         Host.Handle("wait 0.3");
         Assert.Equal(1f, vc.panel_askFriend.transform.localScale.x);
 
-        vc.panel_askFriend.AddComponent<PopupScript>();    // its close button
-        Host.Handle("click PopupScript.HiddenSelf");
+        Host.Handle("click PopupScript.HiddenSelf");      // its close button
         Assert.True(vc.panel_askFriend.activeSelf);
         Host.Handle("wait 0.4");
         Assert.False(vc.panel_askFriend.activeSelf);
@@ -152,12 +146,10 @@ public class SharedPartsTests : System.IDisposable
         Host.Handle("click DanhSachMoiChoi.SendInvite");
         Assert.Equal("Chọn người cần mời chơi.", Mess);
 
-        vc.go_panelChangeBet.SetActive(false);
-        ChangeMucCuoc bet = vc.go_panelChangeBet.AddComponent<ChangeMucCuoc>();
         Host.Handle("click BinhVC.OnShowChangeBet");       // opens at the table's bet
+        ChangeMucCuoc bet = Host.Get<ChangeMucCuoc>();
         Assert.Equal((0.3f, "1,000 $"), (bet.go_slider.GetComponent<UISlider>().value, Text(bet.lblMucCuoc)));
-        bet.go_slider.GetComponent<UISlider>().value = 0.25f;   // a little off still means 1,000
-        Host.Handle("click ChangeMucCuoc.OnChangeMucCuoc");
+        Host.Handle("slide go_slider 0.25");               // a little off still means 1,000
         Host.Handle("click ChangeMucCuoc.OnSendToChangeBet");
         Assert.Equal("Bạn đang ở trong phòng có mức cược này rồi !", Mess);
         Assert.Single(Host.Server.Requests);               // only the invite list was asked for
@@ -183,11 +175,11 @@ public class SharedPartsTests : System.IDisposable
     {
         TUPhom hand = TienLen().mePhom.GetComponent<TUPhom>();
         TUCard six = hand.arrCards[4].GetComponent<TUCard>(), seven = hand.arrCards[5].GetComponent<TUCard>();
-        six.OnClick();
-        seven.OnClick();
+        Host.Handle("card 12");
+        Host.Handle("card 18");
         Assert.Equal(100 / 3, six.transform.localPosition.y);      // a third of its height, in whole units
         Assert.Equal(new[] { 12, 18 }, hand.getArrCardPush());
-        six.OnClick();
+        Host.Handle("card 12");
         Assert.Equal(0f, six.transform.localPosition.y);
         Assert.Equal(new[] { 18 }, hand.getArrCardPush());
         hand.resetCardPush();
@@ -195,9 +187,7 @@ public class SharedPartsTests : System.IDisposable
         Assert.Equal((0f, 0), (seven.transform.localPosition.y, hand.getArrCardPush().Length));
 
         Vector3 sixAt = six.currentPosLocal, sevenAt = seven.currentPosLocal;
-        six.transform.localPosition = new Vector3(sevenAt.x + 1, 0, 0);   // dragged right past the 7
-        foreach (string step in new[] { "OnDrag", "OnDragEnd" })
-            typeof(TUCard).GetMethod(step, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(six, null);
+        Host.Handle("drag 12 18");                         // dragged onto the 7
         Host.Handle("wait 0.2");
         Assert.Equal((sevenAt.x, 5), (six.transform.localPosition.x, six.depthCard));
         Assert.Equal((sixAt.x, 4), (seven.transform.localPosition.x, seven.depthCard));
@@ -211,5 +201,27 @@ public class SharedPartsTests : System.IDisposable
         KetQua won = vc.arrKetQuaView[0].GetComponent<KetQua>(), lost = vc.arrKetQuaView[1].GetComponent<KetQua>();
         Assert.Equal(((Color)new Color32(242, 211, 0, 255), (Color)new Color32(167, 169, 172, 255)), (won.lblMoney.color, lost.lblMoney.color));
         Assert.Equal(new[] { "3t", "4t" }, lost.goPhom.GetComponent<TUPhom>().arrCards.Select(c => c.GetComponent<TUCard>().nameCard));
+    }
+
+    [Fact]
+    public void TheWheelAtATableSellsATurnAndSpinsToThePrize()
+    {
+        Host.Start("SelectZone", output.Add);
+        (User.uuid, User.userName, User.money) = ("u1", "An", "250000");
+        Host.Handle("click SelectZoneVC.MyClickFunction 0 \"TLMN_DemLa\"");
+        Server("{'300':400,'401':[{'3':11,'b':1000,'4':1,'13':4,'83':'10000'}]}");
+        Host.Handle("click SelectRoomVC.joinchild0");     // the room list's table, at 1,000
+        Server("{'cmd':13,'b':1000,'16':3,'18':[" + An + "]}");
+        Host.Handle("click TienLenVC.clickVQGD");
+        Assert.Equal(706, ((PluginRequest)Host.Server.Requests.Last()).Parameters.getInteger("cmd"));
+        Host.Handle("plugin LuckyCyclePlugin {\"cmd\":706,\"packs\":[{\"n\":\"p1\",\"quantity\":1,\"gold\":\"1000\"}]}");
+        VongQuayGiaiDenVC wheel = Host.Get<VongQuayGiaiDenVC>();
+        Host.Handle("click VongQuayGiaiDenVC.clickMua1");
+        Assert.Equal("p1", ((PluginRequest)Host.Server.Requests.Last()).Parameters.getString("n"));
+        Host.Handle("plugin LuckyCyclePlugin {\"cmd\":705,\"turns\":\"1\",\"6\":\"249000\"}");
+        Host.Handle("click VongQuayGiaiDenVC.clickQuay");
+        Host.Handle("plugin LuckyCyclePlugin {\"cmd\":704,\"turns\":\"0\",\"27\":1,\"n\":\"10.000 V\",\"code\":3,\"6\":\"259000\"}");
+        Host.Handle("wait 1.6");
+        Assert.Equal(("Bạn nhận được 10.000 V", "259,000"), (Mess, wheel.lblMoney.text));
     }
 }

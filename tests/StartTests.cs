@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -49,26 +50,24 @@ public class StartTests
         return listener;
     }
 
-    static void RunUntilLevel(string level)
-    {
-        for (int i = 0; i < 500 && !PlayerLoop.LoadedLevels.Contains(level); i++)
-        {
-            PlayerLoop.Tick(Host.Frame);
-            Thread.Sleep(20);
-        }
-    }
-
+    // Loadding fills its bar on a real-time timer: the host's waits let real time pass.
     [Fact]
-    public void LoaddingFetchesItsConfigThenLoadsLogin()
+    public void LoaddingFetchesItsConfigThenLoadsLoginAndTheLobbysHelpShowsTheConfigsContacts()
     {
         var asked = new List<string>();
         using HttpListener server = Serve(0, asked, out int port);
         Environment.SetEnvironmentVariable("UNITY_STANDIN_HOSTS", "config.example=127.0.0.1:" + port);
         Host.Start("Loadding");
-        RunUntilLevel("Login");
+        Host.Handle("wait 3");
         Assert.Equal(new[] { "/download/android1.json" }, asked);
-        Assert.Equal(("127.0.0.1", 9899, "0900 111 222", "1", "help@example.com"), (User.ip, User.port, User.numberSupport, User.charing, User.email));
-        Assert.Contains("Login", PlayerLoop.LoadedLevels);
+        Assert.Equal(("127.0.0.1", 9899, "1"), (User.ip, User.port, User.charing));
+        Assert.Equal("Login", PlayerLoop.LoadedLevels.Last());
+        Host.Handle("load SelectZone");                    // in the place of Login
+        Host.Handle("wait 1.2");
+        Host.Handle("click SelectZoneVC.clickHelp");
+        Help help = Host.Get<Help>();
+        Assert.Equal(("Gọi \n cho chúng tôi. \n0900 111 222", "Gửi Email \n cho chúng tôi. \nhelp@example.com"),
+            (help.lbwhatsapp.transform.GetChild(0).GetComponent<UILabel>().text, help.lbMail.transform.GetChild(0).GetComponent<UILabel>().text));
     }
 
     [Fact]
@@ -81,7 +80,7 @@ public class StartTests
         PlayerLoop.Tick(Host.Frame);
         PlayerLoop.Tick(Host.Frame);
         Assert.True(Host.Object("goAlert").activeSelf);
-        RunUntilLevel("Login");
+        Host.Handle("wait 3");
         Assert.Equal(new[] { "/download/android1.json", "/download/ios1.json" }, asked);
         Assert.Contains("Login", PlayerLoop.LoadedLevels);
     }

@@ -80,7 +80,7 @@ public class TienLenTests
         Assert.True(Table._btnDanh.activeSelf && Table._btnBoLuot.activeSelf);
         Assert.Equal(20, Seat(1).goTuRound.GetComponent<TuProcessRound>().timeRun);
 
-        Table.mePhom.GetComponent<TUPhom>().arrCards[0].GetComponent<TUCard>().OnClick();
+        Host.Handle("card 0");
         Host.Handle("click TienLenVC.danhBai");
         Assert.Equal((30, 4), (Sent.getInteger("cmd"), Sent.getInteger("28")));
         Assert.Equal(new[] { 0 }, Sent.getIntegerArray("45"));
@@ -128,15 +128,12 @@ public class TienLenTests
         Host.Handle("public u2 chao ban");
         Assert.Equal("chao ban", Seat(2).goTapChat.GetComponent<TapChat>().lblChat.GetComponent<UILabel>().text);
         Host.Handle("click TienLenVC.clickChat");
-        Table.goChat.GetComponent<TapPannelChat>();
         Host.Handle("type goText xin chao");
         Host.Handle("click TapPannelChat.sendChat");
         Assert.Equal("xin chao", ((PublicMessageRequest)Host.Server.Requests.Last()).Message);
 
-        Table.go_panelChangeBet.GetComponent<ChangeMucCuoc>();
         Host.Handle("click TienLenVC.OnShowChangeBet");
-        Table.go_panelChangeBet.GetComponent<ChangeMucCuoc>().go_slider.GetComponent<UISlider>().value = 0.5f;
-        Host.Handle("click ChangeMucCuoc.OnChangeMucCuoc");
+        Host.Handle("slide go_slider 0.5");
         Host.Handle("click ChangeMucCuoc.OnSendToChangeBet");
         Assert.Equal((30, 31, 5000), (Sent.getInteger("cmd"), Sent.getInteger("28"), Sent.getInteger("b")));
 

@@ -213,14 +213,12 @@ public class XocDiaTests
 
         Click("clickChat");
         Assert.True(x.goChat.activeSelf);
-        x.goChat.GetComponent<TapPannelChat>(); // the chat panel prefab's script
         Host.Handle("type goText xin chào");
         Host.Handle("click TapPannelChat.sendChat");
         PublicMessageRequest chat = (PublicMessageRequest)Host.Server.Requests.Last();
         Assert.Equal(("xin chào", 7, 3), (chat.Message, chat.RoomId, chat.ZoneId));
         Assert.False(x.goChat.activeSelf);
         Click("clickChat");
-        new GameObject("Nhanh lên!").AddComponent<ButtonChat>().transform.parent = x.goChat.transform; // a quick-chat button
         Host.Handle("click ButtonChat.OnClick");
         Assert.Equal("Nhanh lên!", ((PublicMessageRequest)Host.Server.Requests.Last()).Message);
         Assert.False(x.goChat.activeSelf);

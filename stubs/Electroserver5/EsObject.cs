@@ -61,6 +61,8 @@ namespace Telsarex.Electroserver5.Api
             KeyValuePair<string, object> v;
             if (!variables.TryGetValue(name, out v))
                 throw new KeyNotFoundException("EsObject has no variable '" + name + "': " + this);
+            if (v.Value is Array empty && empty.Length == 0 && typeof(T).IsArray)
+                return (T)(object)Array.CreateInstance(typeof(T).GetElementType(), 0);   // an empty array has no type of its own
             if (v.Key != type)
                 throw new InvalidCastException("EsObject variable '" + name + "' is " + v.Key + ", not " + type);
             return (T)v.Value;

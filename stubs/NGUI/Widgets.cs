@@ -56,9 +56,22 @@ public class UIAtlas : MonoBehaviour
 
 public class UISprite : UIWidget
 {
-    UIAtlas mAtlas;
+    // Raised whenever a sprite's name changes (the host prints it).
+    public static event Action<UISprite> SpriteChanged;
 
-    public string spriteName;
+    UIAtlas mAtlas;
+    string mSpriteName;
+
+    public string spriteName
+    {
+        get { return mSpriteName; }
+        set
+        {
+            if (mSpriteName == value) return;
+            mSpriteName = value;
+            if (SpriteChanged != null) SpriteChanged(this);
+        }
+    }
     public float fillAmount = 1f;
 
     // A sprite of the scene always has its atlas; a blank one gets a blank atlas (an asset, outside the tree).
@@ -106,6 +119,8 @@ public class UISlider : MonoBehaviour
     float mValue = 1f;
 
     public Transform thumb;
+    // What the scene wires to the slider; run when the player moves it.
+    public System.Collections.Generic.List<EventDelegate> onChange = new System.Collections.Generic.List<EventDelegate>();
 
     public float value
     {
