@@ -132,11 +132,26 @@ public static class Host
         // the room list's four quick-play buttons Croom1..Croom4 (joinchild0..3) in goCroomArr
         if (c is SelectRoomVC roomList)
             roomList.goCroomArr = Blanks("Croom", 4, root.transform);
-        // the lobby chat's grid sits in its scroll view (a panel)
+        // the lobby chat's grid sits in its scroll view (a panel); the game grid has a cell a game, its button
+        // ("Phom/button") standing for that game
         if (c is SelectZoneVC lobby)
+        {
             lobby.gridChatRoom.transform.parent = Blanks("scrollChat", 1, root.transform)[0].transform;
+            foreach (string game in new[] { "TLMN_DemLa", "TLMN_MHB", "Xam", "Phom", "ChinesePoker", "ThreeCards", "Poker", "Lieng" })
+                Blanks("button", 1, Blanks(game, 1, lobby.gridZonesGame.transform)[0].transform)[0].AddComponent<ButtonControllerVC>().btName = game;
+        }
         if (c is VongQuayGiaiDenVC wheel)
             Wheel(wheel);
+        // the friends screen's two tabs, whose buttons pass them to onClickListFriends / onClickListInvitedFriends
+        if (c is Friends)
+            foreach (string tab in new[] { "tabFriends", "tabRequests" })
+                Blanks(tab, 1, root.transform);
+        // the player's info panel: its five fields (name, birth year, id, phone, mail), the password panel's three
+        if (c is TTCN info)
+        {
+            info.traf_viewEditInfor.GetChild(4);
+            info.traf_viewChangePass.GetChild(2);
+        }
         // the panels the scene carries, each with its own script; those that wait to be asked are hidden
         foreach (string hidden in new[] { "go_panelChangeBet", "go_askuser", "panel_askFriend", "pf_VongQuayGiaiDen" })
             Part(c, hidden)?.SetActive(false);

@@ -48,10 +48,7 @@ public class LobbyTests
     {
         Start("SelectZone");
         Assert.Equal(("An", "250,000 $", "3"), (Z.lblUseName.text, Z.lblMoney.text, Label(Z.go_Exp, 2)));
-        GameObject game = Z.gridZonesGame.transform.GetChild(0).GetChild(0).gameObject;
-        game.name = "gameBinh";
-        game.GetComponent<ButtonControllerVC>().btName = "ChinesePoker";
-        Do("click SelectZoneVC.clickListener @gameBinh");
+        Do("tap ChinesePoker/button");
         Assert.Equal(("NodePlugin", 1, 2, 105), Request("cmd"));
         Assert.Equal("ChinesePoker", Sent.Parameters.getString("z"));
         Do("""plugin NodePlugin {"cmd":105,"1":5,"2":9}""");

@@ -86,18 +86,14 @@ public class PlayerScreensTests
         Plugin("UpdateUserInfoPlugin", """{"cmd":507,"31":"An Nguyen","33":1990,"34":"0123","35":"0901","32":"a@b.vn"}""");
         Do("click TTCN.onEditInformation");
         foreach (string typed in new[] { "child0 Nguyen Van An", "child3 0909111222", "child4 an@mail.vn" })
-            Do("type " + typed);
+            Do("type traf_viewEditInfor/" + typed);
         Do("click TTCN.onConfirmChangeInfor");
         EsObject data = Sent.getEsObject("data");
         Assert.Equal((508, "Nguyen Van An", 1990, "0123", "0909111222", "an@mail.vn"),
             (Cmd, data.getString("1"), data.getInteger("2"), data.getString("3"), data.getString("5"), data.getString("4")));
         Do("click TTCN.onChangePass");
-        // the panel's blank fields come as the script first reads them: an early confirm shows each
         foreach (string typed in new[] { "child0 abc", "child1 xyz1", "child2 xyz1" })
-        {
-            Do("click TTCN.onConfirmChangePass");
-            Do("type " + typed);
-        }
+            Do("type traf_viewChangePass/" + typed);
         Do("click TTCN.onConfirmChangePass");
         string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLowerInvariant();
         Assert.Equal((509, Md5("abc"), Md5("xyz1")), (Cmd, Sent.getString("1"), Sent.getString("2")));
@@ -121,7 +117,6 @@ public class PlayerScreensTests
         Assert.Equal(("Bạn đã hủy kết bạn với Chi", 38), (Mess, Cmd));
         Assert.Empty(Rows);
 
-        new GameObject("tabRequests"); new GameObject("tabFriends");
         Do("click Friends.onClickListInvitedFriends \"tabRequests\" \"tabFriends\"");
         Assert.Equal(39, Cmd);
         Plugin("BuddyManagerPlugin", """{"1":39,"2":[{"1":"Dung","3":{"1":"7"}},{"1":"Em","3":{"1":"9"}}]}""");

@@ -48,8 +48,7 @@ public class XocDiaTests
         GameInfo.gameName = "Xóc Đĩa"; GameInfo.roomGroup = 0;
         GameInfo.listBanTrongPhong = new List<EsObject> { Es("{'3':11,'b':100,'4':2}"), Es("{'3':12,'b':1000,'4':1}") };
         Host.Start("SelectRoom");
-        Host.Object("100000999").transform.GetChild(0).name = "table12";
-        Host.Handle("click SelectRoomVC.onClickRoom @table12");
+        Host.Handle("tap 100000999/child0");              // the 1,000 table's button
         Assert.Equal((3, 12), (Last.getInteger("cmd"), Last.getInteger("3")));
 
         Node("{'cmd':13,'b':1000,'88':[1000,5000,10000,50000],'58':true,'16':9}");
