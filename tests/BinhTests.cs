@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Telsarex.Electroserver5.Api;
 using UnityEngine;
 using Xunit;

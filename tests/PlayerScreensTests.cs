@@ -62,11 +62,11 @@ public class PlayerScreensTests
     public void TTCNChecksTheNewPasswordBeforeSendingItAndShowsTheServersErrors()
     {
         Open("click SelectZoneVC.clickUserInfo");
-        GameObject pass = Host.Get<TTCN>().traf_viewChangePass.gameObject;
         Do("click TTCN.onChangePass");
         foreach (var (typed, again, mess) in new[] { ("", "", "Nhập thiếu thông tin."), ("xyz1", "xyz2", "Pass nhập lại không đúng.") })
         {
-            (Label(pass, 0).text, Label(pass, 1).text, Label(pass, 2).text) = ("abc", typed, again);
+            foreach (string field in new[] { "child0 abc", "child1 " + typed, "child2 " + again })
+                Do("type traf_viewChangePass/" + field);
             Do("click TTCN.onConfirmChangePass");
             Assert.Equal(mess, Mess);
         }

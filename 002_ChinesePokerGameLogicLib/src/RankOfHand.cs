@@ -54,9 +54,10 @@ namespace ChinesePokerGameLogicLib
                     {
                         ECard selfCard = Kicker[n];
                         ECard otherCard = other.Kicker[n];
-                        if (selfCard.CompareTo(otherCard, new AceHighOrderByRankCompator()) != 0)
+                        int kicker = selfCard.CompareTo(otherCard, new AceHighOrderByRankCompator());
+                        if (kicker != 0)
                         {
-                            return selfCard.CompareTo(otherCard, new AceHighOrderByRankCompator()) > 0 ? 1 : -1;
+                            return kicker > 0 ? 1 : -1;
                         }
                     }
 
