@@ -239,7 +239,7 @@ public static class Host
                 case "click": Click(rest); break;
                 case "tap": Object(words[1]).GetComponent<UIButton>().OnClick(); break;
                 case "type": Object(words[1]).GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
-                case "slide": Slide(Object(words[1]).GetComponent<UISlider>(), Number(words[2])); break;
+                case "slide": Object(words[1]).GetComponent<UISlider>().value = Number(words[2]); break;
                 case "card": Card(int.Parse(words[1])).OnClick(); break;
                 case "drag": Drag(Card(int.Parse(words[1])), words.Length > 2 ? Card(int.Parse(words[2].Trim())) : null); break;
                 case "load": Application.LoadLevel(words[1]); break;
@@ -269,12 +269,6 @@ public static class Host
             if (ahead > 0)
                 Thread.Sleep(ahead);
         }
-    }
-
-    static void Slide(UISlider slider, float value)
-    {
-        slider.value = value;
-        EventDelegate.Execute(slider.onChange);
     }
 
     // My card with that index: one I can touch in my hand, not in a seat's view of the others' cards.

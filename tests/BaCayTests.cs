@@ -57,9 +57,9 @@ public class BaCayTests
         Do("click BaCayVC.clickAddCuoc", "click BaCayVC.clickAddCuoc", "click BaCayVC.clickSubCuoc", "click BaCayVC.clickOkCuoc");
         Assert.Equal(("30/2 v=200 to=-", false), (Bet(Sent()), vc.panelCuoc.activeSelf));
         // the stake slider spans my 5000
-        Do("click BaCayVC.clickRaise", "click BaCayVC.selectMuc1", "click BaCayVC.sliderChange");
+        Do("click BaCayVC.clickRaise", "click BaCayVC.selectMuc1");
         Assert.Equal(("4 K", "1.5 K"), (Text(vc._lbAllIn), Text(vc.goMuc3.transform.GetChild(0).gameObject)));
-        Do("click BaCayVC.selectall", "click BaCayVC.sliderChange", "click BaCayVC.clickConfimBet");
+        Do("click BaCayVC.selectall", "click BaCayVC.clickConfimBet");
         Assert.Equal(("ALL IN", "30/2 v=5000 to=-"), (Text(vc._lbAllIn), Bet(Sent())));
 
         // each side bet against the player of the seat whose button is tapped

@@ -83,7 +83,6 @@ public class LiengTests : System.IDisposable
         Host.Handle("click LiengVC.clickRaise");
         Assert.True(Shown("_goSliderBet"));
         Host.Handle("click LiengVC.selectMuc1");
-        Host.Handle("click LiengVC.sliderChange");
         Assert.Equal("800 $", Text("_lbAllIn"));
         Host.Handle("click LiengVC.clickConfimBet");
         Assert.Equal((30, 3, "800"), (Sent().getInteger("cmd"), Sent().getInteger("28"), Sent().getString("v")));
@@ -173,9 +172,19 @@ public class LiengTests : System.IDisposable
         Host.Handle("click LiengVC.clickAddCuoc");
         Host.Handle("click LiengVC.clickOkCuoc");
         Assert.Equal("200", Sent().getString("v"));
-        Host.Handle("click LiengVC.selectall");
-        Host.Handle("click LiengVC.sliderChange");
-        Assert.Equal("1 K", Text("_lbAllIn"));
+    }
+
+    // each preset moves the stake slider to its share of ten bets, shown, and the confirm sends what is shown
+    [Fact]
+    public void RaisePresetsShowTheirStakeAndTheConfirmSendsIt()
+    {
+        AtTable();
+        Node("""{"cmd":956,"tA":15000,"mBR":"0","tp":"200","tP":{"5":"u1","6":"4900","cB":"0"},"fP":{"5":"u2","6":"2900","mB":"0","cB":"0","pGS":"0"}}""");
+        Host.Handle("click LiengVC.clickRaise");
+        Assert.Equal(new[] { "1 K", "800 $", "300 $", "600 $" }, new[] { "selectall", "selectMuc1", "selectMuc3", "selectMuc2" }
+            .Select(preset => { Host.Handle("click LiengVC." + preset); return Text("_lbAllIn"); }).ToArray());
+        Host.Handle("click LiengVC.clickConfimBet");
+        Assert.Equal((3, "600"), (Sent().getInteger("28"), Sent().getString("v")));
     }
 
     [Fact]

@@ -220,13 +220,15 @@ public class PlayerScreensTests
     }
 
     [Fact]
-    public void TheHelpPanelsButtonsOpenViberAndDialSupport()
+    public void TheHelpPanelsButtonsOpenViberDialSupportAndWriteToSupport()
     {
         Open("click SelectZoneVC.SendExp");
         Do("click ExpLevel.clickHelp");
         foreach (string button in new[] { "bt_viber", "bt_whatapp", "bt_mail" })
             Do("click Help.ButtonDown \"" + button + "\"");
         Assert.Equal(new[] { "viber://", "tel://0901234567" }, PlayerLoop.OpenedUrls);
+        UM_ShareUtility.Mail mail = UM_ShareUtility.SentMails.Last();
+        Assert.Equal(("", "", "hotro@example.vn"), (mail.Subject, mail.Body, mail.Recipient));
         NoErrors();
     }
 

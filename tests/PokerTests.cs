@@ -88,13 +88,11 @@ public class PokerTests
         Assert.Equal(0, Sent().getInteger("28"));
         Host.Handle("click PockerVC.clickRaise");
         Host.Handle("click PockerVC.selectMuc1");
-        Host.Handle("click PockerVC.sliderChange");
         Assert.Equal("4 K", vc._lbAllIn.GetComponent<UILabel>().text);
         Host.Handle("click PockerVC.clickConfimBet");
         Assert.Equal((9, "4000"), (Sent().getInteger("28"), Sent().getString("v")));
         Host.Handle("click PockerVC.clickRaise");
         Host.Handle("click PockerVC.selectall");
-        Host.Handle("click PockerVC.sliderChange");
         Assert.Equal("ALL IN", vc._lbAllIn.GetComponent<UILabel>().text);
         Host.Handle("click PockerVC.clickConfimBet");
         Assert.Equal((9, "5000"), (Sent().getInteger("28"), Sent().getString("v")));
@@ -204,7 +202,7 @@ public class PokerTests
         Host.Handle("click PockerVC.clickRaise");
         Host.Handle("click PockerVC.clickConfimBet");
         Assert.Equal(("200 $", "200"), (vc._lbAllIn.GetComponent<UILabel>().text, Sent().getString("v")));
-        foreach (string step in new[] { "clickRaise", "selectAdd", "selectAdd", "selectSub", "sliderChange", "clickConfimBet" })
+        foreach (string step in new[] { "clickRaise", "selectAdd", "selectAdd", "selectSub", "clickConfimBet" })
             Host.Handle("click PockerVC." + step);
         Assert.Equal(("700 $", "700"), (vc._lbAllIn.GetComponent<UILabel>().text, Sent().getString("v")));
         NoErrors();

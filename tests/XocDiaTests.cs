@@ -149,11 +149,10 @@ public class XocDiaTests
 
         Click("clickBanCuaChan");
         Assert.True(x.goBanCua.activeSelf);
-        foreach (string step in new[] { "selectAdd", "selectAdd", "selectSub", "sliderChange" })
+        foreach (string step in new[] { "selectAdd", "selectAdd", "selectSub" })
             Click(step);
         Assert.Equal("300 V", Text(x._lbAllIn)); // a tenth of the 3000 on even
         Click("selectall");
-        Click("sliderChange");
         Assert.Equal("3 K", Text(x._lbAllIn));
         Click("sendBanCua");
         Assert.Equal((19, "1:3000"), (Last.getInteger("28"), Sent(0, "63").Single()));
@@ -254,7 +253,6 @@ public class XocDiaTests
         Others(0, 2000);
         Click("clickBanCuaLe");
         Click("selectall");
-        Click("sliderChange");
         Click("sendBanCua");
         Assert.Equal("2:2000", Sent(0, "63").Single());
         Node("{'cmd':4,'ec':34}");
@@ -269,7 +267,7 @@ public class XocDiaTests
         Click("clickBanCuaLe");
         Assert.Equal(("600 V", "1 K"), (Text(x.goMuc1.transform.GetChild(0).gameObject), Text(x.goMuc2.transform.GetChild(0).gameObject)));
         Click("sendBanCua");
-        foreach (string step in new[] { "selectAdd", "sliderChange", "sendBanCua" })
+        foreach (string step in new[] { "selectAdd", "sendBanCua" })
             Click(step);
         Assert.Equal(("200 V", "2:0,2:200"), (Text(x._lbAllIn), string.Join(",", Sent(0, "63"))));
     }

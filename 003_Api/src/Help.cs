@@ -28,6 +28,7 @@ public class Help : MonoBehaviour
 			Application.OpenURL("tel://" + User.numberSupport);
 		}else if(go.name == "bt_mail")
         {
+			SendMail(string.Empty, string.Empty);
 		}
 	}
 	private void SendMail(string title,string content)

@@ -119,12 +119,18 @@ public class UISlider : MonoBehaviour
     float mValue = 1f;
 
     public Transform thumb;
-    // What the scene wires to the slider; run when the player moves it.
+    // What the scene wires to the slider; run when its value changes while it is active, whoever moves it.
     public System.Collections.Generic.List<EventDelegate> onChange = new System.Collections.Generic.List<EventDelegate>();
 
     public float value
     {
         get { return mValue; }
-        set { mValue = Mathf.Clamp01(value); }
+        set
+        {
+            float before = mValue;
+            mValue = Mathf.Clamp01(value);
+            if (mValue != before && enabled && gameObject.activeInHierarchy)
+                EventDelegate.Execute(onChange);
+        }
     }
 }
