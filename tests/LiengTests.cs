@@ -181,8 +181,11 @@ public class LiengTests : System.IDisposable
         AtTable();
         Node("""{"cmd":956,"tA":15000,"mBR":"0","tp":"200","tP":{"5":"u1","6":"4900","cB":"0"},"fP":{"5":"u2","6":"2900","mB":"0","cB":"0","pGS":"0"}}""");
         Host.Handle("click LiengVC.clickRaise");
-        Assert.Equal(new[] { "1 K", "800 $", "300 $", "600 $" }, new[] { "selectall", "selectMuc1", "selectMuc3", "selectMuc2" }
-            .Select(preset => { Host.Handle("click LiengVC." + preset); return Text("_lbAllIn"); }).ToArray());
+        foreach (var (preset, shown) in new[] { ("selectall", "1 K"), ("selectMuc1", "800 $"), ("selectMuc3", "300 $"), ("selectMuc2", "600 $") })
+        {
+            Host.Handle("click LiengVC." + preset);
+            Assert.Equal(shown, Text("_lbAllIn"));
+        }
         Host.Handle("click LiengVC.clickConfimBet");
         Assert.Equal((3, "600"), (Sent().getInteger("28"), Sent().getString("v")));
     }
