@@ -191,6 +191,29 @@ public class LiengTests : System.IDisposable
     }
 
     [Fact]
+    public void ATableJoinedFromTheRoomListStakesFromItsBet()
+    {
+        Me();
+        Host.Start("SelectZone", log.Add);
+        Node("""{"cmd":47,"6":"80000","money":"80000"}""");
+        Host.Handle("click SelectZoneVC.MyClickFunction 0 \"Lieng\"");
+        Node("""{"300":400,"401":[{"3":11,"b":200,"4":1,"13":4,"83":"2000"},{"3":12,"b":500,"4":2,"13":4,"83":"5000"}]}""");
+        Host.Handle("wait 0.1");
+        Host.Handle("click SelectRoomVC.joinchild1");
+        Host.Handle("join 3 12");
+        string table = """{"cmd":951,"b":500,"16":2,"ps":[{"5":"u1","u":"An","6":"80000","9":2,"cB":"0","11":true},{"5":"u2","u":"Binh","6":"30000","9":1,"cB":"0","11":true}],"wP":[]}""";
+        Node(table);
+        Node("""{"cmd":954,"p":{"5":"u1","u":"An","6":"80000","9":2}}""");
+        Node(table);
+        Node("""{"cmd":956,"tA":15000,"mBR":"0","tp":"1000","tP":{"5":"u1","6":"79500","cB":"0"},"fP":{"5":"u2","6":"29500","mB":"0","cB":"0","pGS":"0"}}""");
+        Host.Handle("click LiengVC.clickRaise");
+        Host.Handle("click LiengVC.selectMuc2");
+        Assert.Equal("3 K", Text("_lbAllIn"));
+        Host.Handle("click LiengVC.clickConfimBet");
+        Assert.Equal((3, "3000"), (Sent().getInteger("28"), Sent().getString("v")));
+    }
+
+    [Fact]
     public void TurningMyThreeCardsOneByOneHidesTurnAll()
     {
         AtTable();

@@ -104,6 +104,17 @@ public class LobbyTests
     }
 
     [Fact]
+    public void TheTransferShowsTheAmountReceivedToOneDecimal()
+    {
+        Start("SelectZone", "100000");
+        Do("click SelectZoneVC.clickChuyenTien");
+        Do("slide _goSliderBet 0.07");
+        Assert.Equal("6.3 K", Z.goTextMoneyNhan.GetComponent<UILabel>().text);
+        Do("slide _goSliderBet 0.51");
+        Assert.Equal("45.9 K", Z.goTextMoneyNhan.GetComponent<UILabel>().text);
+    }
+
+    [Fact]
     public void GiftCodeChatAndLogoutReachTheServer()
     {
         Start("SelectZone");

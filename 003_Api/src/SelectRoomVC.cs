@@ -1032,6 +1032,7 @@ public class SelectRoomVC : MonoBehaviour {
 				Application.LoadLevel("BaCay");		
 		}else if(type == 901){	
 					Util.Log("load vao game BaCay 901");
+					GameInfo.betMoney = esob.getInteger("b",0);
 					state = esob.getInteger("16",0);
 		
 					EsObject[] arrOnPlay = ev.Parameters.getEsObjectArray("pP",null);							
@@ -1419,6 +1420,7 @@ public class SelectRoomVC : MonoBehaviour {
 				Application.LoadLevel("Lieng");				
 		}else if(type == 951){	
 					Util.Log("load vao game LIENG 951");
+					GameInfo.betMoney = esob.getInteger("b",0);
 					state = esob.getInteger("16",0);
 					GameInfo.remainingTime = esob.getInteger("rmT",0);
 					GameInfo.totalTime = esob.getInteger("tT",0);

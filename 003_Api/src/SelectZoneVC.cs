@@ -525,7 +525,7 @@ public class SelectZoneVC : MonoBehaviour
         }
 
         moneyBetGame = moneyRateConvert * donvi;
-        strMoney = (moneyRateConvert*0.9f) + nameDonvi;
+        strMoney = (float)System.Math.Round(moneyRateConvert*0.9f, 1) + nameDonvi;
 
         Util.Log("ket qua " + moneyRateConvert * donvi);
         Util.Log("ket qua strMoney " + strMoney);
