@@ -268,4 +268,21 @@ public class PhomTests
         Assert.Equal(("", "8t", "12b"), (Cards(Drop(1)), Cards(Drop(4)), Cards(Drop(2))));
         Assert.DoesNotContain(output, l => l.StartsWith("!"));
     }
+
+    [Fact]
+    public void TheWheelSellsATurnOnlyIfTenTimesTheTablesBetIsLeft()
+    {
+        Enter();   // the lobby's game button leaves the plugin's name where the room list leaves the bet
+        Node("{'cmd':47,'5':'u1','6':'15000'}");
+        Host.Handle("click PhomVC.clickVQGD");
+        Host.Handle("plugin LuckyCyclePlugin {\"cmd\":706,\"packs\":[{\"n\":\"p1\",\"quantity\":1,\"gold\":\"1000\"},"
+            + "{\"n\":\"p5\",\"quantity\":5,\"gold\":\"4500\"},{\"n\":\"p10\",\"quantity\":10,\"gold\":\"8000\"}]}");
+        Host.Handle("wait 0.5");
+        Host.Handle("click VongQuayGiaiDenVC.clickMua1");
+        Assert.Equal((705, "p1"), (Sent.getInteger("cmd"), Sent.getString("n")));
+        int sent = Host.Server.Requests.Count;
+        Host.Handle("click VongQuayGiaiDenVC.clickMua3");   // 8000 of the 15000 would leave less than 10 x 1000
+        Assert.Equal(("Tiền còn lại sau mua phải lớn hơn 10 lần mức cược", sent), (Mess, Host.Server.Requests.Count));
+        Assert.DoesNotContain(output, l => l.StartsWith("!"));
+    }
 }

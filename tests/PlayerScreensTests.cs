@@ -18,7 +18,7 @@ public class PlayerScreensTests
     {
         User.userName = "An"; User.money = "250000"; User.level = 3; User.charing = "1";
         User.numberSupport = "0901234567"; User.email = "hotro@example.vn"; Save.strNotify = "Chào mừng";
-        GameInfo.gameName = string.Empty; GameInfo.name_banchoi_select = null; GameInfo.zoneID = 1; GameInfo.roomID = 2;
+        GameInfo.gameName = string.Empty; GameInfo.betMoney = 0; GameInfo.zoneID = 1; GameInfo.roomID = 2;
         output = new List<string>();
         Host.Start("SelectZone", output.Add);
         Do(line);
@@ -283,7 +283,7 @@ public class PlayerScreensTests
         Do("click VongQuayGiaiDenVC.clickQuay");
         Plugin("LuckyCyclePlugin", """{"cmd":4,"ec":77}""");
         Assert.Equal("Bạn đã dùng hết lượt quay.", Mess);
-        GameInfo.name_banchoi_select = "30000";   // away from "Vòng Quay Giải Đen" a turn must leave ten times the bet
+        GameInfo.betMoney = 30000;   // away from "Vòng Quay Giải Đen" a turn must leave ten times the bet
         int sent = Host.Server.Requests.Count;
         Do("click VongQuayGiaiDenVC.clickMua3");
         Assert.Equal(("Tiền còn lại sau mua phải lớn hơn 10 lần mức cược", sent), (Mess, Host.Server.Requests.Count));

@@ -476,7 +476,7 @@ public class VongQuayGiaiDenVC : MonoBehaviour
 		Util.Log ("GameInfo.name_plugin_select " + GameInfo.name_banchoi_select);
 		
 		if (!GameInfo.gameName.Equals ("Vòng Quay Giải Đen")) {
-			if (System.Convert.ToInt64 (User.money) - System.Convert.ToInt32 (GameInfo.arrPacks [0].getString ("gold", "0")) > 10 * System.Convert.ToInt32 (GameInfo.name_banchoi_select)) {
+			if (System.Convert.ToInt64 (User.money) - System.Convert.ToInt32 (GameInfo.arrPacks [0].getString ("gold", "0")) > 10 * GameInfo.betMoney) {
 				goSocket.GetComponent<PelviRexSocket> ().sendEsMess (PelviRexBussinessMessage.buyTurnLuckyCycle (GameInfo.arrPacks [0].getString ("n", string.Empty)));
 			} else {
 				PelviRexMess.instance.setText ("Tiền còn lại sau mua phải lớn hơn 10 lần mức cược");
@@ -489,7 +489,7 @@ public class VongQuayGiaiDenVC : MonoBehaviour
 	public void clickMua2 ()
 	{
 		if (!GameInfo.gameName.Equals ("Vòng Quay Giải Đen")) {
-			if (System.Convert.ToInt64 (User.money) - System.Convert.ToInt32 (GameInfo.arrPacks [1].getString ("gold", "0")) > 10 * System.Convert.ToInt32 (GameInfo.name_banchoi_select)) {
+			if (System.Convert.ToInt64 (User.money) - System.Convert.ToInt32 (GameInfo.arrPacks [1].getString ("gold", "0")) > 10 * GameInfo.betMoney) {
 				goSocket.GetComponent<PelviRexSocket> ().sendEsMess (PelviRexBussinessMessage.buyTurnLuckyCycle (GameInfo.arrPacks [1].getString ("n", string.Empty)));
 			} else {
 				PelviRexMess.instance.setText ("Tiền còn lại sau mua phải lớn hơn 10 lần mức cược");
@@ -504,7 +504,7 @@ public class VongQuayGiaiDenVC : MonoBehaviour
 	public void clickMua3 ()
 	{
 		if (!GameInfo.gameName.Equals ("Vòng Quay Giải Đen")) {
-			if (System.Convert.ToInt64 (User.money) - System.Convert.ToInt32 (GameInfo.arrPacks [2].getString ("gold", "0")) > 10 * System.Convert.ToInt32 (GameInfo.name_banchoi_select)) {
+			if (System.Convert.ToInt64 (User.money) - System.Convert.ToInt32 (GameInfo.arrPacks [2].getString ("gold", "0")) > 10 * GameInfo.betMoney) {
 				goSocket.GetComponent<PelviRexSocket> ().sendEsMess (PelviRexBussinessMessage.buyTurnLuckyCycle (GameInfo.arrPacks [2].getString ("n", string.Empty)));
 			} else {
 				PelviRexMess.instance.setText ("Tiền còn lại sau mua phải lớn hơn 10 lần mức cược");
