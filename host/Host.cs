@@ -78,10 +78,10 @@ public static class Host
         return path;
     }
 
-    // One frame, then what the scripts threw in it.
-    static void Tick()
+    // One frame (of deltaTime), then what the scripts threw in it.
+    static void Tick(float deltaTime = Frame)
     {
-        PlayerLoop.Tick(Frame);
+        PlayerLoop.Tick(deltaTime);
         foreach (Exception e in PlayerLoop.Exceptions)
             print("! " + e);
         PlayerLoop.Exceptions.Clear();
@@ -263,7 +263,7 @@ public static class Host
         for (double passed = 0; seconds - passed > 1e-6; )
         {
             float step = (float)Math.Min(Frame, seconds - passed);
-            Tick();
+            Tick(step);
             passed += step;
             int ahead = (int)(passed * 1000 - clock.ElapsedMilliseconds);
             if (ahead > 0)

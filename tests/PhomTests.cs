@@ -118,6 +118,7 @@ public class PhomTests
         Assert.True(Vc._btnGuiBai.activeSelf);
         Host.Handle("click PhomVC.guiBai");
         Assert.Equal(9, Sent.getInteger("28"));
+        Assert.Equal(new[] { 27 }, Sent.getIntegerArray("45"));
         Node("{'cmd':416,'57':[{'54':'u1','55':'u2','19':27}]}");
         Assert.Equal("7b,7t,7r,7c", Cards(Melds(4)));
 

@@ -52,7 +52,7 @@ public class RequestTests
         Assert.Equal(("RemittancePlugin", 91, "binh", 1000), (transfer.PluginName, transfer.Parameters.getInteger("cmd"), transfer.Parameters.getString("u"), transfer.Parameters.getInteger("6")));
 
         PluginRequest friends = (PluginRequest)PelviRexBussinessMessage.getlistFriends();
-        Assert.Equal(("BuddyManagerPlugin", 34), (friends.PluginName, friends.Parameters.getInteger("cmd")));
+        Assert.Equal(("BuddyManagerPlugin", 38), (friends.PluginName, friends.Parameters.getInteger("cmd")));
     }
 
     [Fact]

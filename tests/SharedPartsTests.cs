@@ -89,7 +89,11 @@ public class SharedPartsTests : System.IDisposable
         Assert.Equal("invite|Bàn 7|3|7|An|ChinesePoker|LobbyChinesePokerPlugin|Binh", invite.Message);
         Assert.False(list.gameObject.activeSelf);
 
-        Invite();                                          // again, and nobody ticked this time
+        Invite();                                          // again: Chi ticked, and the list closed
+        Server("{'cmd':511,'93':[{'5':'Chi','u':'Chi'},{'5':'Dung','u':'Dung'}]}");
+        list.go_table.transform.GetChild(0).GetComponent<UIButton>().OnClick();
+        Host.Handle("click DanhSachMoiChoi.hidden");
+        Invite();                                          // and opened anew: nobody ticked this time
         int shown = output.Count;
         Server("{'cmd':511,'93':[{'5':'Chi','u':'Chi'},{'5':'Dung','u':'Dung'}]}");
         Assert.Single(output.Skip(shown), l => l.EndsWith(" = Dung"));   // drawn once

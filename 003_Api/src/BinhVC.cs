@@ -303,7 +303,8 @@ public class BinhVC : MonoBehaviour
 				if (ev.Message.Length > 6 && !ev.Message.Substring (0, 6).Equals ("invite")) {
 						goNotify.SetActive (true);
 						lbNotify.text = ev.Message;
-						StartCoroutine (onFinishNotify ());
+						StopCoroutine ("onFinishNotify");
+						StartCoroutine ("onFinishNotify");
 				}
 		}
 
@@ -379,7 +380,8 @@ public class BinhVC : MonoBehaviour
 						} else if (cmd == 91 && !User.userName.Equals (ev.Parameters.getString ("u", string.Empty))) {
 								goNotify.SetActive (true);
 								lbNotify.text = ev.Parameters.getString ("m", string.Empty);
-								StartCoroutine (onFinishNotify ());
+								StopCoroutine ("onFinishNotify");
+								StartCoroutine ("onFinishNotify");
 						}
             
 				} else if (pluginName.Equals ("RemittancePlugin") && cmd == 91) {
@@ -509,7 +511,8 @@ public class BinhVC : MonoBehaviour
 								if (!User.userName.Equals (ev.Parameters.getString ("u", string.Empty))) {
 										goNotify.SetActive (true);
 										lbNotify.text = ev.Parameters.getString ("m", string.Empty);
-										StartCoroutine (onFinishNotify ());
+										StopCoroutine ("onFinishNotify");
+										StartCoroutine ("onFinishNotify");
 								}
 
 								break;   

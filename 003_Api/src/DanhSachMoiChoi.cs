@@ -94,6 +94,7 @@ public class DanhSachMoiChoi : MonoBehaviour {
 					Destroy(go.gameObject);
 				}
 			}
+			listInvited = new List<string> ();
 			for(int i =0;i <arrInvite.Length ;i ++)
 			{
 				Telsarex.Electroserver5.Api.EsObject item = arrInvite[i];

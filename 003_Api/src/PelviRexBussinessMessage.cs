@@ -350,8 +350,7 @@ public class PelviRexBussinessMessage : MonoBehaviour {
 		PluginRequest request = new PluginRequest ();
 		request.PluginName = "BuddyManagerPlugin";
 		EsObject obj = new EsObject ();
-		obj.setInteger ("cmd", 34);
-		obj.setString ("buddyName", "sampleplayer");
+		obj.setInteger ("cmd", 38);
 		request.Parameters = obj;
 		return request;
 	}
@@ -1204,6 +1203,7 @@ public class PelviRexBussinessMessage : MonoBehaviour {
 		EsObject obj = new EsObject ();
 		obj.setInteger ("cmd", 30);
 		obj.setInteger ("28", 9);
+		obj.setIntegerArray ("45",arrCard);
 		request.Parameters = obj;
 		
 		return request;

@@ -25,6 +25,8 @@ public class PelviRexLoading : MonoBehaviour
         gameObject.SetActive(true);
         timeHiden = 0;
         isShow = true;
+        if (_timer != null)
+            _timer.Enabled = false;
         _timer = new System.Timers.Timer(1000);
         _timer.Elapsed += _timer_Elapsed; 
         _timer.Enabled = true;
@@ -35,7 +37,7 @@ public class PelviRexLoading : MonoBehaviour
         timeHiden++;
         if (timeHiden > 9)
         {
-            _timer.Enabled = false;
+            ((System.Timers.Timer)sender).Enabled = false;
             _timer = null;
         }
     }

@@ -14,7 +14,7 @@ public static class PopupEffects  {
 		ScaleDown.from = new Vector3(1,1,1);
 		ScaleDown.to = new Vector3(0.2f,0.2f,0.2f);
 		ScaleDown.delay = 0.1f;
-		EventDelegate.Add(ScaleDown.onFinished,()=>onfish());
+		EventDelegate.Add(ScaleDown.onFinished,()=>onfish(go));
 		m_ishidden = true;
 	}
 
@@ -30,12 +30,9 @@ public static class PopupEffects  {
 		ScaleDown.delay = 0;
 		go.SetActive (true);
 	}
-	public static void onfish()
+	public static void onfish(GameObject go)
 	{
-		if(m_ishidden)
-		{
-			m_ishidden = false;
-			savedObject_pop.SetActive (false);
-		}
+		m_ishidden = false;
+		go.SetActive (false);
 	}
 }

@@ -33,7 +33,7 @@ public class TUCardSubContain : MonoBehaviour {
 		if(isCham)
 		{
 			col.transform.parent.transform.gameObject.GetComponent<TUCard>().isCardDoi = false;
-			col.transform.parent.transform.gameObject.GetComponent<UIButton>().defaultColor = col.transform.parent.transform.gameObject.GetComponent<UIButton>().pressed;
+			col.transform.parent.transform.gameObject.GetComponent<UIButton>().defaultColor = new Color (1, 1, 1, 1);
 			gameObject.transform.root.GetComponent<BinhVC>().goCardDoi = null;
 		}
 		

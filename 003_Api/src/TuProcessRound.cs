@@ -54,7 +54,7 @@ public class TuProcessRound : MonoBehaviour {
 				{
 					gameObject.GetComponent<UISprite>().fillAmount = timeInterval/timeRun;
 				}else{
-					isRun = true;
+					isRun = false;
 				}
 		}
 	}

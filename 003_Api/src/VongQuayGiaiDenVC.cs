@@ -82,7 +82,8 @@ public class VongQuayGiaiDenVC : MonoBehaviour
 					//hien thong bao
 					goNotify.SetActive (true);
 					lbNotify.text = ev.Message;
-					StartCoroutine (onFinishNotify ());
+					StopCoroutine ("onFinishNotify");
+					StartCoroutine ("onFinishNotify");
 				}
 			}
 		}
@@ -188,7 +189,8 @@ public class VongQuayGiaiDenVC : MonoBehaviour
 				//hien thong bao
 				goNotify.SetActive (true);
 				lbNotify.text = ev.Parameters.getString ("m", string.Empty);
-				StartCoroutine (onFinishNotify ());
+				StopCoroutine ("onFinishNotify");
+				StartCoroutine ("onFinishNotify");
 			}
 			break;
 		case 703:

@@ -30,6 +30,12 @@ namespace UnityEngine
             var routine = (IEnumerator)PlayerLoop.Call(this, methodName, args);
             return PlayerLoop.StartCoroutine(this, routine, methodName);
         }
+
+        // Stops this behaviour's coroutines that were started by that method's name.
+        public void StopCoroutine(string methodName)
+        {
+            PlayerLoop.StopCoroutines(this, methodName);
+        }
     }
 
     public class YieldInstruction
@@ -58,6 +64,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
+        internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
         internal int waitFrame;

@@ -288,10 +288,10 @@ namespace UnityEngine
                 StopCoroutines(b);
         }
 
-        internal static void StopCoroutines(MonoBehaviour b)
+        internal static void StopCoroutines(MonoBehaviour b, string methodName = null)
         {
             foreach (Coroutine c in coroutines)
-                if (c.owner == (object)b)
+                if (c.owner == (object)b && (methodName == null || c.methodName == methodName))
                     c.done = true;
         }
 
@@ -307,7 +307,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner };
+            var c = new Coroutine { owner = owner, methodName = methodName };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
