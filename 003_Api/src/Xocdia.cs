@@ -155,34 +155,34 @@ public class Xocdia : MonoBehaviour
             nameDonvi = " V";
             if (moneyRate >= 100)
             {
-                result = (float)System.Math.Round(moneyRate / 100, 0) * 100;
+                result = (float)System.Math.Min(System.Math.Round(moneyRate / 100, 0), maxMoneyBet / 100) * 100;
             }
             else if (moneyRate >= 10)
             {
-                result = (float)System.Math.Round(moneyRate / 10, 0) * 10;
+                result = (float)System.Math.Min(System.Math.Round(moneyRate / 10, 0), maxMoneyBet / 10) * 10;
             }
             else
             {
-                result = (float)System.Math.Round(moneyRate, 0);
+                result = (float)System.Math.Min(System.Math.Round(moneyRate, 0), maxMoneyBet);
             }
         }
         else if (moneyRate >= 1000 && moneyRate < 1000000)
         {
             donvi = 1000;
             nameDonvi = " K";
-            result = (float)System.Math.Round(moneyRate / 1000, 0);
+            result = (float)System.Math.Min(System.Math.Round(moneyRate / 1000, 0), maxMoneyBet / 1000);
         }
         else if (moneyRate >= 1000000 && moneyRate < 1000000000)
         {
             donvi = 1000000;
             nameDonvi = " M";
-            result = (float)System.Math.Round(moneyRate / 1000000, 0);
+            result = (float)System.Math.Min(System.Math.Round(moneyRate / 1000000, 0), maxMoneyBet / 1000000);
         }
         else if (moneyRate >= 1000000000)
         {
             donvi = 1000000000;
             nameDonvi = " B";
-            result = (float)System.Math.Round(moneyRate / 1000000000, 0);
+            result = (float)System.Math.Min(System.Math.Round(moneyRate / 1000000000, 0), maxMoneyBet / 1000000000);
         }
         moneyBetGame = (result) * donvi;
 
@@ -696,9 +696,9 @@ public class Xocdia : MonoBehaviour
         goPhu3.transform.GetChild(1).GetComponent<UILabel>().text = threeWhite == 0 ? string.Empty : Save.convertMoney(threeWhite + string.Empty);
         goPhu2.transform.GetChild(1).GetComponent<UILabel>().text = fourBlack == 0 ? string.Empty : Save.convertMoney(fourBlack + string.Empty);
         goPhu1.transform.GetChild(1).GetComponent<UILabel>().text = fourWhite == 0 ? string.Empty : Save.convertMoney(fourWhite + string.Empty);
-        if (even - evenMe > 0 && even > evenOtherOld)
+        if (even - evenMe > 0 && even - evenMe > evenOtherOld)
         {
-            int sl = (int)(even - evenMe) / GameInfo.rangeBetting[2];
+            int sl = (int)(even - evenMe - evenOtherOld) / GameInfo.rangeBetting[2];
             if (sl == 0)
             {
                 sl = 1;
@@ -718,9 +718,9 @@ public class Xocdia : MonoBehaviour
                 }
             }
         }
-        if (odd - oddMe > 0 && odd > oddOtherOld)
+        if (odd - oddMe > 0 && odd - oddMe > oddOtherOld)
         {
-            int sl = (int)(odd - oddMe) / GameInfo.rangeBetting[2];
+            int sl = (int)(odd - oddMe - oddOtherOld) / GameInfo.rangeBetting[2];
             if (sl == 0)
             {
                 sl = 1;
@@ -740,9 +740,9 @@ public class Xocdia : MonoBehaviour
                 }
             }
         }
-        if (threeBlack - threeBlackMe > 0 && threeBlack > threeBlackOtherOld)
+        if (threeBlack - threeBlackMe > 0 && threeBlack - threeBlackMe > threeBlackOtherOld)
         {
-            int sl = (int)(threeBlack - threeBlackMe) / GameInfo.rangeBetting[2];
+            int sl = (int)(threeBlack - threeBlackMe - threeBlackOtherOld) / GameInfo.rangeBetting[2];
             if (sl == 0)
             {
                 sl = 1;
@@ -763,9 +763,9 @@ public class Xocdia : MonoBehaviour
             }
         }
 
-        if (threeWhite - threeWhiteMe > 0 && threeWhite > threeWhiteOtherOld)
+        if (threeWhite - threeWhiteMe > 0 && threeWhite - threeWhiteMe > threeWhiteOtherOld)
         {
-            int sl = (int)(threeWhite - threeWhiteMe) / GameInfo.rangeBetting[2];
+            int sl = (int)(threeWhite - threeWhiteMe - threeWhiteOtherOld) / GameInfo.rangeBetting[2];
             if (sl == 0)
             {
                 sl = 1;
@@ -785,9 +785,9 @@ public class Xocdia : MonoBehaviour
                 }
             }
         }
-        if (fourBlack - fourBlackMe > 0 && fourBlack > fourBlackOtherOld)
+        if (fourBlack - fourBlackMe > 0 && fourBlack - fourBlackMe > fourBlackOtherOld)
         {
-            int sl = (int)(fourBlack - fourBlackMe) / GameInfo.rangeBetting[2];
+            int sl = (int)(fourBlack - fourBlackMe - fourBlackOtherOld) / GameInfo.rangeBetting[2];
             if (sl == 0)
             {
                 sl = 1;
@@ -807,9 +807,9 @@ public class Xocdia : MonoBehaviour
                 }
             }
         }
-        if (fourWhite - fourWhiteMe > 0 && fourWhite > fourWhiteOtherOld)
+        if (fourWhite - fourWhiteMe > 0 && fourWhite - fourWhiteMe > fourWhiteOtherOld)
         {
-            int sl = (int)(fourWhite - fourWhiteMe) / GameInfo.rangeBetting[2];
+            int sl = (int)(fourWhite - fourWhiteMe - fourWhiteOtherOld) / GameInfo.rangeBetting[2];
             if (sl == 0)
             {
                 sl = 1;
@@ -829,12 +829,12 @@ public class Xocdia : MonoBehaviour
                 }
             }
         }
-        evenOtherOld = even;
-        oddOtherOld = odd;
-        threeBlackOtherOld = threeBlack;
-        threeWhiteOtherOld = threeWhite;
-        fourBlackOtherOld = fourBlack;
-        fourWhiteOtherOld = fourWhite;
+        evenOtherOld = even - evenMe;
+        oddOtherOld = odd - oddMe;
+        threeBlackOtherOld = threeBlack - threeBlackMe;
+        threeWhiteOtherOld = threeWhite - threeWhiteMe;
+        fourBlackOtherOld = fourBlack - fourBlackMe;
+        fourWhiteOtherOld = fourWhite - fourWhiteMe;
     }
     void onDatCuocThanhCong(PluginMessageEvent ev)
     {
@@ -969,7 +969,7 @@ public class Xocdia : MonoBehaviour
             }
             Util.Log("TOTAL > 0");
             int tong = goGoGo.transform.childCount - 3;
-            int soxeng = (int)me * tong / (int)total;
+            int soxeng = (int)(me * tong / total);
             int check = 0;
             foreach (Transform gooo in goGoGo.transform)
             {
@@ -1548,7 +1548,7 @@ public class Xocdia : MonoBehaviour
         if (total > 0)
         {
             int tong = goGoGo.transform.childCount - 3;
-            int soxeng = (int)me * tong / (int)total;
+            int soxeng = (int)(me * tong / total);
             int check = 0;
             foreach (Transform gooo in goGoGo.transform)
             {
@@ -2385,13 +2385,22 @@ public class Xocdia : MonoBehaviour
     {
         go.SetActive(false);
     }
+    string textQuitGame;
     public void clickQuitGame()
     {
         Util.Log("click Quit Game ");
         goQuitGame.SetActive(true);
+        if (textQuitGame == null)
+        {
+            textQuitGame = goQuitGame.transform.GetChild(5).gameObject.GetComponent<UILabel>().text;
+        }
         if (isMain)
         {
             goQuitGame.transform.GetChild(5).gameObject.GetComponent<UILabel>().text = "Bạn đang làm nhà cái, nếu thoát ra bạn sẽ mất tiền.\n Bạn có chắc chắn muốn thoát \n khỏi bàn chơi ?";
+        }
+        else
+        {
+            goQuitGame.transform.GetChild(5).gameObject.GetComponent<UILabel>().text = textQuitGame;
         }
 
     }
