@@ -1102,6 +1102,14 @@ public class PhomVC : MonoBehaviour
     {
         string uuidOwerRoom = ev.Parameters.getString("5", string.Empty);
         GameObject gheOwer = getGheFromName(uuidOwerRoom);
+        foreach (Player p in _arrPlayers)
+        {
+            p.isOwner = false;
+        }
+        foreach (GameObject go in arrPlayerView)
+        {
+            go.GetComponent<playView>().imgOwner.SetActive(false);
+        }
         if (gheOwer != null)
         {
             gheOwer.GetComponent<playView>().player.isOwner = true;
@@ -1112,6 +1120,11 @@ public class PhomVC : MonoBehaviour
             _btnBatDau.SetActive(true);
             _btnHabai.SetActive(false);
             go_btnChangeBet.SetActive(true);
+        }
+        else if (!uuidOwerRoom.Equals(User.uuid))
+        {
+            _btnBatDau.SetActive(false);
+            go_btnChangeBet.SetActive(false);
         }
     }
     public AsyncOperation async;
@@ -1144,7 +1157,7 @@ public class PhomVC : MonoBehaviour
         string uuid = data.getString("5", string.Empty);
         _btnHabai.SetActive(false);
         EsObject[] arrPhom = data.getEsObjectArray("46", null);
-        if ((arrPhom != null) & arrPhom.Length > 0)
+        if ((arrPhom != null) && arrPhom.Length > 0)
         {
             arrBai1 = arrPhom[0].getIntegerArray("47", null);
             if (arrPhom.Length > 1)
@@ -1152,7 +1165,7 @@ public class PhomVC : MonoBehaviour
                 arrBai2 = arrPhom[1].getIntegerArray("47", null);
             }
         }
-        int[] arrCard = new int[arrBai1.Length + (arrBai2 != null ? arrBai2.Length : 0)];
+        int[] arrCard = new int[(arrBai1 != null ? arrBai1.Length : 0) + (arrBai2 != null ? arrBai2.Length : 0)];
         if (arrBai1 != null)
         {
             Array.Copy(arrBai1, arrCard, arrBai1.Length);
@@ -1471,7 +1484,10 @@ public class PhomVC : MonoBehaviour
 
                 card.transform.localPosition = new Vector3(0, 0, 0);
                 card.transform.localScale = new Vector3(1, 1, 1);
-                TweenPosition.Begin(card, 0.2f, ghe.GetComponent<playView>().goPosition.transform.localPosition);
+                if (ghe != null)
+                {
+                    TweenPosition.Begin(card, 0.2f, ghe.GetComponent<playView>().goPosition.transform.localPosition);
+                }
                 DestroyObject(card, 0.12f);
             }
         }
@@ -1853,8 +1869,8 @@ public class PhomVC : MonoBehaviour
         EsObject dataMe = ev.Parameters;
         String ownerChip = dataMe.getString("37", string.Empty);
         String ownerOwnerChip = dataMe.getString("38", string.Empty);
-        String cashValue = dataMe.getString("39", string.Empty);
-        String amountChipVal = dataMe.getString("40", string.Empty);
+        String cashValue = dataMe.getString("39", "0");
+        String amountChipVal = dataMe.getString("40", "0");
         foreach (Player p in _arrPlayers)
         {
             if (p.uuid.Equals(ownerChip))
@@ -1862,7 +1878,7 @@ public class PhomVC : MonoBehaviour
                 GameObject gheOwerChip = getGheFromName(ownerChip);
                 if (gheOwerChip != null)
                 {
-                    p.money = "" + (Convert.ToInt32(p.money) + Convert.ToInt32(cashValue));
+                    p.money = "" + (Convert.ToInt64(p.money) + Convert.ToInt64(cashValue));
                     gheOwerChip.GetComponent<playView>().player = p;
                     gheOwerChip.GetComponent<playView>().setTextChat("+" + Save.convertMoney(cashValue));
                     if (gheOwerChip != null)
@@ -1889,7 +1905,7 @@ public class PhomVC : MonoBehaviour
                 GameObject gheOwnerChip = getGheFromName(ownerOwnerChip);
                 if (gheOwnerChip != null)
                 {
-                    p.money = "" + (Convert.ToInt32(p.money) - Convert.ToInt32(amountChipVal));
+                    p.money = "" + (Convert.ToInt64(p.money) - Convert.ToInt64(amountChipVal));
                     gheOwnerChip.GetComponent<playView>().player = p;
                     gheOwnerChip.GetComponent<playView>().setTextChat("-" + Save.convertMoney(amountChipVal));
                     if (gheOwnerChip != null)

@@ -676,8 +676,7 @@ public class TUPhom : MonoBehaviour
             TweenPosition.Begin(goCard, 0.2f, posCard);
             if (roate)
             {
-                System.Random rand = new System.Random();
-                int radomNumber = rand.Next(0, 100);
+                int radomNumber = UnityEngine.Random.Range(0, 100);
                 if (radomNumber % 2 == 0)
                 {
                     radomNumber = -8 * (radomNumber % 3 + 1);
@@ -804,8 +803,7 @@ public class TUPhom : MonoBehaviour
             if (isRotate)
             {
                 TweenPosition.Begin(goCard, 0.2f, posCard);
-                System.Random rand = new System.Random();
-                int radomNumber = rand.Next(0, 100);
+                int radomNumber = UnityEngine.Random.Range(0, 100);
                 if (radomNumber % 2 == 0)
                 {
                     radomNumber = -8 * (radomNumber % 3 + 1);

@@ -934,6 +934,12 @@ public class TienLenVC : MonoBehaviour
 	{
 		string uuid = ev.Parameters.getString ("5", string.Empty);
 		GameObject ghe = getGheFromName (uuid);
+		foreach (Player item in _arrPlayers) {
+			item.isOwner = false;
+		}
+		foreach (GameObject item in arrPlayerView) {
+			item.GetComponent<playView>().imgOwner.SetActive(false);
+		}
 		if (ghe != null) {
 			ghe.GetComponent<playView>().player.isOwner = true;
 			ghe.GetComponent<playView>().imgOwner.SetActive(true);
@@ -941,6 +947,9 @@ public class TienLenVC : MonoBehaviour
 		if (uuid.Equals (User.uuid) && !isPlaying) {
 			_btnBatDau.SetActive (true);
 			go_btnChangeBet.SetActive (true);
+		} else if (!uuid.Equals (User.uuid)) {
+			_btnBatDau.SetActive (false);
+			go_btnChangeBet.SetActive (false);
 		}
 	}
 	
@@ -1269,18 +1278,18 @@ public class TienLenVC : MonoBehaviour
 	{
 		string unamecb = ev.Parameters.getString ("37", string.Empty);
 		string unamekb = ev.Parameters.getString ("38", string.Empty);
-		string money_pay = ev.Parameters.getString ("39", string.Empty);
-		string money_back = ev.Parameters.getString ("40", string.Empty);
+		string money_pay = ev.Parameters.getString ("39", "0");
+		string money_back = ev.Parameters.getString ("40", "0");
 
 		GameObject gheCaChem = getGheFromName (unamecb);
 		GameObject gheBaChem = getGheFromName (unamekb);
 		foreach (Player item in _arrPlayers) {
 			if (item.uuid.Equals(unamecb)) {
-				item.money = (System.Convert.ToInt64(item.money) + System.Convert.ToInt32( money_pay)).ToString();
-				gheCaChem.GetComponent<playView>().player = item;
-
-				gheCaChem.GetComponent<playView>().setTextChat("+" +  Save.convertMoney(money_pay));
+				item.money = (System.Convert.ToInt64(item.money) + System.Convert.ToInt64( money_pay)).ToString();
 				if(gheCaChem != null){
+					gheCaChem.GetComponent<playView>().player = item;
+
+					gheCaChem.GetComponent<playView>().setTextChat("+" +  Save.convertMoney(money_pay));
 					
 					GameObject infoPlayer = gheCaChem.GetComponent<playView>().textChat;
 					infoPlayer.GetComponent<UILabel>().gradientTop = new Color32(0x89, 0x0c,0x0b, 0xff);
@@ -1298,11 +1307,11 @@ public class TienLenVC : MonoBehaviour
 				}
 			} else if(item.uuid.Equals(unamekb))
 			{
-				item.money = (System.Convert.ToInt64(item.money) -System.Convert.ToInt32( money_back)).ToString();
-				gheBaChem.GetComponent<playView>().player = item;
-				gheBaChem.GetComponent<playView>().setTextChat("-" +  Save.convertMoney(money_back));
+				item.money = (System.Convert.ToInt64(item.money) -System.Convert.ToInt64( money_back)).ToString();
 				
 				if(gheBaChem != null){
+					gheBaChem.GetComponent<playView>().player = item;
+					gheBaChem.GetComponent<playView>().setTextChat("-" +  Save.convertMoney(money_back));
 					
 					GameObject infoPlayer = gheBaChem.GetComponent<playView>().textChat;
 					infoPlayer.transform.localPosition = new Vector3(infoPlayer.transform.localPosition.x,-90,0);
