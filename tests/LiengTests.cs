@@ -42,6 +42,7 @@ public class LiengTests : System.IDisposable
     public void SeatsFollowThePlayerListJoinsAndLeaves()
     {
         Me();
+        GameInfo.betMoney = 0; // the lobby's game button brings no bet: the table's update does
         Host.Start("SelectZone", log.Add);
         Node("""{"cmd":954,"p":{"5":"u1","u":"An","6":"5000","9":1}}""");
         Assert.Equal("GameLieng", Application.loadedLevelName);
@@ -57,6 +58,12 @@ public class LiengTests : System.IDisposable
         Assert.Null(Seat(3).player);
         Assert.Equal("", Seat(3).username.text);
         Assert.Equal("Cuong", Seat(4).player.userName);
+
+        // my raise starts from the table's bet
+        Node("""{"cmd":956,"tA":15000,"mBR":"0","tp":"200","tP":{"5":"u1","6":"4900","cB":"0"},"fP":{"5":"u2","6":"2900","mB":"0","cB":"0","pGS":"0"}}""");
+        Host.Handle("click LiengVC.clickRaise");
+        Host.Handle("click LiengVC.clickConfimBet");
+        Assert.Equal("100", Sent().getString("v"));
     }
 
     [Fact]
@@ -253,5 +260,11 @@ public class LiengTests : System.IDisposable
         Host.Handle("click LiengVC.clickRaise");
         Host.Handle("click LiengVC.clickConfimBet");
         Assert.Equal(("100 $", "100"), (Text("_lbAllIn"), Sent().getString("v")));
+
+        // Binh raises to 800 over my 100: a raise puts in at least the 700 to call and 100 more
+        Node("""{"cmd":956,"tA":15000,"mBR":"800","tp":"1000","tP":{"5":"u1","6":"4800","cB":"100"},"fP":{"5":"u2","6":"2100","mB":"-800","cB":"800","pGS":"3"}}""");
+        Host.Handle("click LiengVC.clickRaise");
+        Host.Handle("click LiengVC.clickConfimBet");
+        Assert.Equal(("800 $", "800"), (Text("_lbAllIn"), Sent().getString("v")));
     }
 }

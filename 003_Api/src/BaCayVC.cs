@@ -1171,7 +1171,7 @@ public class BaCayVC : MonoBehaviour
         }
         else
         {
-            maxMoneyBet = 10 * GameInfo.betMoney;
+            maxMoneyBet = System.Convert.ToInt64(User.money);
         }
         minMoneyBet = 0;
         _lbAllIn.GetComponent<UILabel>().text = "0" + " $";

@@ -671,7 +671,7 @@ public class LiengVC : MonoBehaviour
 		
 		
 		
-		if (innt == 1 && diem.Equals(string.Empty)) {
+		if (innt == 1 && diem.Equals(string.Empty) && !(A1 == A2 && A1 == A3)) {
 			diem = " Tịt lòi";
 			return diem;
 		} else if (A1 == A2 && A1 == A3) {
@@ -1241,16 +1241,16 @@ public class LiengVC : MonoBehaviour
 
 
 			_goSliderBet.GetComponent<UISlider> ().value = 0;
-			minMoneyBet = _betBaseMoney;
-			maxMoneyBet = _betBaseMoney * 10;
+			minMoneyBet = Math.Max (minMoneyBet, _betBaseMoney);
+			maxMoneyBet = Math.Max (minMoneyBet, _betBaseMoney * 10);
 		if (maxMoneyBet > Convert.ToInt64 (User.money)) {
 			maxMoneyBet = Convert.ToInt64 (User.money);
 		}
 			Debug.Log ("maxMoneyBet : " + maxMoneyBet + " / minMoneyBet : " + minMoneyBet);
 			moneyBetGame = minMoneyBet;
-			float old = (float)(0.8f * maxMoneyBet);
-			float midle = (float)(0.6f * maxMoneyBet);
-			float min = (float)(0.3f * maxMoneyBet);
+			float old = Math.Max (0.8f * maxMoneyBet, minMoneyBet);
+			float midle = Math.Max (0.6f * maxMoneyBet, minMoneyBet);
+			float min = Math.Max (0.3f * maxMoneyBet, minMoneyBet);
 			goMuc1.transform.GetChild (0).GetComponent<UILabel> ().text = convertMoneyRound (old);
 			goMuc2.transform.GetChild (0).GetComponent<UILabel> ().text = convertMoneyRound (midle);
 			goMuc3.transform.GetChild (0).GetComponent<UILabel> ().text = convertMoneyRound (min);
@@ -1310,12 +1310,12 @@ public class LiengVC : MonoBehaviour
 	
 	public void sliderChange ()
 	{
-		minMoneyBet = _betBaseMoney;
-		maxMoneyBet = _betBaseMoney * 10;
+		minMoneyBet = Math.Max (minMoneyBet, _betBaseMoney);
+		maxMoneyBet = Math.Min (Math.Max (minMoneyBet, _betBaseMoney * 10), Convert.ToInt64 (User.money));
 		float rate = _goSliderBet.GetComponent<UISlider> ().value;
 		Debug.Log ("maxMoneyBet : " + maxMoneyBet + " / minMoneyBet : " + minMoneyBet + " / =>> " + rate * (maxMoneyBet - minMoneyBet) + minMoneyBet);
 		if (maxMoneyBet > minMoneyBet) {
-			float money = rate * maxMoneyBet;
+			float money = Math.Max (rate * maxMoneyBet, minMoneyBet);
 			if (rate == 1) {
 				moneyBetGame = (long)maxMoneyBet;
 			} else if (rate == 0) {
@@ -1613,6 +1613,7 @@ public class LiengVC : MonoBehaviour
 	{
 		EsObject es = ev.Parameters;
 		GameInfo.betMoney = ev.Parameters.getInteger ("b");
+		_betBaseMoney = GameInfo.betMoney;
 		title.GetComponent <UILabel> ().text = "Liêng - bàn " + GameInfo.convertMoney (GameInfo.betMoney.ToString ());
 		EsObject[] psArr = ev.Parameters.getEsObjectArray ("ps");
 		arrPlayer = new List<Player> ();
