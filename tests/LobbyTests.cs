@@ -100,6 +100,9 @@ public class LobbyTests
         Do("""plugin RemittancePlugin {"cmd":91,"102":"An","104":"binh2","105":"200000","107":"50000"}""");
         Assert.Equal("Bạn đã chuyển 50,000 tới binh2. \n Chúc bạn chơi game vui vẻ.", Label(Z.gO_ChuyenThanhCong.transform.GetChild(1).gameObject, 3));
         Assert.Equal("200,000 $", Z.lblMoney.text);
+        Do("slide _goSliderBet 0.002");
+        Do("click SelectZoneVC.sendChuyenTien");
+        Assert.Equal(("500 $", 500), (Z._lbAllIn.GetComponent<UILabel>().text, Sent.Parameters.getInteger("6")));
         NoErrors();
     }
 
@@ -192,8 +195,10 @@ public class LobbyTests
         Assert.Equal("500 $", Label(Tables.Single(), 1));
         Tables[0].transform.GetChild(0).GetComponent<UIButton>().OnClick();
         Assert.Equal(("NodePlugin", 5, 9, 11), Request("3"));
+        Do("""plugin NodePlugin {"cmd":15,"5":"u2","u":"Binh","6":"30000","9":1}""");
         Do("""plugin NodePlugin {"cmd":111,"p":{"5":"u1","u":"An","6":"250000","9":0}}""");
         Assert.Equal("Binh", Application.loadedLevelName);
+        Assert.Equal(new[] { "Binh", "An" }, GameInfo.arrPlayer.Select(p => p.userName));
         NoErrors();
     }
 

@@ -98,31 +98,35 @@ public class SelectRoomVC : MonoBehaviour {
 	List<int>listBetting = new List<int>();
 	List<int>listChild = new List<int>();
 	public void joinchild0(){
-		
+		enterGame=true;
 			PelviRexLoadView.instance.showLoading();
+			childRoomID=listChild[0];
 			goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinGameByChild(GameInfo.zoneID,GameInfo.roomID,listChild[0]));
 			GameInfo.name_banchoi_select = listBetting[0]+"";								
 	}
 	public void joinchild1(){
 		enterGame=true;
 			PelviRexLoadView.instance.showLoading();
+			childRoomID=listChild[1];
 			goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinGameByChild(GameInfo.zoneID,GameInfo.roomID, listChild[1]));
 			GameInfo.name_banchoi_select = listBetting[1]+"";
 	}
 	public void joinchild2(){
 		enterGame=true;
 			PelviRexLoadView.instance.showLoading();
+			childRoomID=listChild[2];
 			goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinGameByChild(GameInfo.zoneID, GameInfo.roomID, listChild[2]));			
 			GameInfo.name_banchoi_select = listBetting[2]+"";
 	}
 	public void joinchild3(){
 		enterGame=true;
 			PelviRexLoadView.instance.showLoading();
+			childRoomID=listChild[3];
 			goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinGameByChild(GameInfo.zoneID,GameInfo.roomID,listChild[3]));
 			GameInfo.name_banchoi_select = listBetting[3]+"";							
 	}
 	public void notReciewInvite(){
-		enterGame=true;
+		enterGame=false;
 		GameInfo.notReceiInvite=true;
 		go_moichoi.SetActive(false);
 	}
@@ -354,6 +358,7 @@ public class SelectRoomVC : MonoBehaviour {
 		enterGame=true;
 		go_moichoi.SetActive(false);
 		PelviRexLoadView.instance.showLoading();
+		if(roomInvite!=null)childRoomID=roomInvite.getInteger("3",0);
 		if(roomInvite!=null)goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinGameByChild(GameInfo.zoneID,GameInfo.roomID,roomInvite.getInteger("3",0)));
 		else goSocket.GetComponent<PelviRexSocket>().sendEsMess(PelviRexBussinessMessage.joinZoneNew(zoneIDInvited,roomIDInvited));
 	}
@@ -672,7 +677,7 @@ public class SelectRoomVC : MonoBehaviour {
 						EsObject ob = ev.Parameters;						
 						string uuid = ob.getString("5",string.Empty);						
 						
-						foreach(Player temp in GameInfo.arrPlayer){	
+						foreach(Player temp in GameInfo.arrPlayer ?? new List<Player>()){	
 							if(temp.uuid.Equals(uuid)){
 								GameInfo.arrPlayer.Remove(temp);
 								break;
@@ -690,6 +695,7 @@ public class SelectRoomVC : MonoBehaviour {
 						p2.position = ob2.getInteger("9",4);
 						p2.isOwner = ob2.getBoolean("11",false);
 						p2.avatar = "sg_avata";
+						arrPlayer = GameInfo.arrPlayer ?? new List<Player>();
 						arrPlayer.Add(p2);
 						GameInfo.arrPlayer = arrPlayer;						
 					break;

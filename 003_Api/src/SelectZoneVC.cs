@@ -244,8 +244,8 @@ public class SelectZoneVC : MonoBehaviour
         _goSliderBet.GetComponent<UISlider>().value = 0;
 
         Debug.Log("ser.money " + User.money);
-        moneySendChuyen = 0.5f * System.Convert.ToInt64(User.money) + System.Convert.ToInt64("0");
-        goTextMoneyNhan.GetComponent<UILabel>().text = GameInfo.convertMoney((System.Convert.ToInt64(User.money) - System.Convert.ToInt64(moneySendChuyen)).ToString());
+        moneySendChuyen = _goSliderBet.GetComponent<UISlider>().value * System.Convert.ToInt64(User.money) + System.Convert.ToInt64("0");
+        goTextMoneyNhan.GetComponent<UILabel>().text = convertMoneyNhan(0);
 
         Debug.Log("goTextMoneyNhan " + goTextMoneyNhan.GetComponent<UILabel>().text);
         goTextMoneyChuyen.GetComponent<UILabel>().text = GameInfo.convertMoney("" + (System.Convert.ToInt64(User.money) - System.Convert.ToInt64(moneySendChuyen)).ToString());
@@ -441,7 +441,7 @@ public class SelectZoneVC : MonoBehaviour
         float moneyRateConvert = 0;
         if (moneyRate < 1000)
         {
-            donvi = 0;
+            donvi = 1;
             nameDonvi = " $";
             if (moneyRate >= 100)
             {
@@ -490,7 +490,7 @@ public class SelectZoneVC : MonoBehaviour
         float moneyRateConvert = 0;
         if (moneyRate < 1000)
         {
-            donvi = 0;
+            donvi = 1;
             nameDonvi = " $";
             if (moneyRate >= 100)
             {
@@ -1294,7 +1294,7 @@ public class SelectZoneVC : MonoBehaviour
                 // xoa nguoi ngoai room                
                 Util.Log("XOA NGUOI TU NGOAI ROOM");
                 string uuidOut = ev.Parameters.getString("5", string.Empty);
-                foreach(Player player in GameInfo.arrPlayer)
+                foreach(Player player in GameInfo.arrPlayer ?? new List<Player>())
                 {
                     if (player.uuid.Equals(uuidOut))
                     {
@@ -1313,6 +1313,7 @@ public class SelectZoneVC : MonoBehaviour
                 playerNew.position = dataAdd.getInteger("9", 4);
                 playerNew.isOwner = dataAdd.getBoolean("11", false);
                 playerNew.avatar = "a";
+                arrPlayer = GameInfo.arrPlayer ?? new List<Player>();
                 arrPlayer.Add(playerNew);
                 GameInfo.arrPlayer = arrPlayer;
                 break;
