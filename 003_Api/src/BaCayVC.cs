@@ -365,7 +365,8 @@ public class BaCayVC : MonoBehaviour
         {
             goNotify.SetActive(true);
             lbNotify.text = ev.Message;
-            StartCoroutine(onFinishNotify());
+            StopCoroutine("onFinishNotify");
+            StartCoroutine("onFinishNotify");
         }
     }
 
@@ -435,7 +436,8 @@ public class BaCayVC : MonoBehaviour
                 {
                     goNotify.SetActive(true);
                     lbNotify.text = ev.Parameters.getString("m", "");
-                    StartCoroutine(onFinishNotify());
+                    StopCoroutine("onFinishNotify");
+                    StartCoroutine("onFinishNotify");
                 }
             }
             else if (PluginName.Equals("RemittancePlugin") && cmd == 91)
@@ -1016,7 +1018,8 @@ public class BaCayVC : MonoBehaviour
                 {
                     goNotify.SetActive(true);
                     lbNotify.text = ev.Parameters.getString("m", "");
-                    StartCoroutine(onFinishNotify());
+                    StopCoroutine("onFinishNotify");
+                    StartCoroutine("onFinishNotify");
                 }
                 break;
             case 125://handle reconcet

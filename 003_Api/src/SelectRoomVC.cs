@@ -350,7 +350,8 @@ public class SelectRoomVC : MonoBehaviour {
 			lbNotify.GetComponent<TweenPosition>().enabled= false;
 			lbNotify.text = Save.strNotify;			
 			lbNotify.GetComponent<TweenPosition>().PlayForward();
-			StartCoroutine(onFinishNotify());
+			StopCoroutine("onFinishNotify");
+			StartCoroutine("onFinishNotify");
 		}
 		
 	}

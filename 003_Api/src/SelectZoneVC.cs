@@ -220,7 +220,8 @@ public class SelectZoneVC : MonoBehaviour
             lbNotify.GetComponent<TweenPosition>().enabled = false;
             lbNotify.text = "Đăng nhập lần đầu trong ngày nhận BONUS + " + Save.strBonusFirstLogin + " $.";
             lbNotify.GetComponent<TweenPosition>().PlayForward();
-            StartCoroutine(onFinishNotify());
+            StopCoroutine("onFinishNotify");
+            StartCoroutine("onFinishNotify");
         }
         else
         {
@@ -317,7 +318,8 @@ public class SelectZoneVC : MonoBehaviour
             lbNotify.GetComponent<TweenPosition>().enabled = false;
             lbNotify.text = Save.strNotify;
             lbNotify.GetComponent<TweenPosition>().PlayForward();
-            StartCoroutine(onFinishNotify());
+            StopCoroutine("onFinishNotify");
+            StartCoroutine("onFinishNotify");
         }
     }
 

@@ -289,6 +289,7 @@ public class TienLenVC : MonoBehaviour
 			if (!ev.Message.Substring (0, 6).Equals ("invite")) {
 				goNotify.SetActive (true);
 				lbNotify.text = ev.Message;
+				StopCoroutine ("onFinishNotify");
 				StartCoroutine ("onFinishNotify");
 			}
 		}
@@ -378,6 +379,7 @@ public class TienLenVC : MonoBehaviour
 					
 					lbNotify.text = ev.Parameters.getString("m",string.Empty);
 					
+					StopCoroutine ("onFinishNotify");
 					StartCoroutine ("onFinishNotify");
 				}
 			}
@@ -500,6 +502,7 @@ public class TienLenVC : MonoBehaviour
 				
 				lbNotify.text = ev.Parameters.getString("m",string.Empty);
 				
+				StopCoroutine ("onFinishNotify");
 				StartCoroutine ("onFinishNotify");
 			}
 			break;

@@ -351,7 +351,8 @@ public class Xocdia : MonoBehaviour
         {
             goNotify.SetActive(true);
             lbNotify.text = ev.Message;
-            StartCoroutine(onFinishNotify());
+            StopCoroutine("onFinishNotify");
+            StartCoroutine("onFinishNotify");
         }
     }
 
