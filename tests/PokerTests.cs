@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using Telsarex.Electroserver5.Api;
 using UnityEngine;
 using Xunit;
@@ -143,6 +144,11 @@ public class PokerTests
         Assert.Equal("", pot.goMoney.GetComponent<UILabel>().text);
         Host.Handle("wait 2");
         Assert.Equal(0, pot.goPot.transform.childCount);
+
+        // a newcomer sent with no seat number lands on Chi's seat; Chi, paid first in a split pot, has none: Binh is still paid
+        P("""{"cmd":111,"28":"1","p":{"5":"u5","u":"Em","6":"20000"}}""");
+        P("""{"cmd":112,"potI":0,"mX":"500","ps":[{"5":"u3","6":"38390","mU":"8470","rH":2},{"5":"u2","6":"40500","mU":"3450","rH":2}]}""");
+        Assert.Equal("+500", Seat(2).textChat.GetComponent<UILabel>().text);
         NoErrors();
     }
 
@@ -183,6 +189,11 @@ public class PokerTests
         // too little left to raise: all-in or fold only
         P("""{"cmd":110,"tA":15000,"mB1":"3920","tP":{"5":"u1","6":"50000","mU":"3950","cB":"0"}}""");
         Assert.Equal((false, false, true, true), (vc._btnRaise.activeSelf, vc._btnCall.activeSelf, vc._btnAllIn.activeSelf, vc._btnFold.activeSelf));
+        // nothing to call and less than a raise left: the all-in bets what is left
+        P("""{"cmd":110,"tA":15000,"mB1":"0","tP":{"5":"u1","6":"50000","mU":"80","cB":"0"}}""");
+        Assert.True(vc._btnAllIn.activeSelf);
+        Host.Handle("click PockerVC.clickConfimBet");
+        Assert.Equal((9, "80"), (Sent().getInteger("28"), Sent().getString("v")));
         // nothing left at all: wait for the showdown
         P("""{"cmd":110,"tA":15000,"mB1":"3920","tP":{"5":"u1","6":"50000","mU":"0","cB":"3950"}}""");
         Assert.Equal("Bạn đã All in, đợi để xem bài", Mess);
@@ -205,6 +216,15 @@ public class PokerTests
         foreach (string step in new[] { "clickRaise", "selectAdd", "selectAdd", "selectSub", "clickConfimBet" })
             Host.Handle("click PockerVC." + step);
         Assert.Equal(("700 $", "700"), (vc._lbAllIn.GetComponent<UILabel>().text, Sent().getString("v")));
+
+        // back at the table after a lost connection, on my turn and with a pot: the raise is still the one shown
+        User.isReconnect = true;
+        GameInfo.evReconnect = new PluginMessageEvent { Parameters = Host.ToEsObject(JsonDocument.Parse(
+            $$"""{"gD":{"b":100,"mM":"1000","MM":"10000"},"p":{"5":"u1","u":"An"},"ps":[{{Pl("u1", "An", 2)}},{{Pl("u2", "Binh", 3)}}],"cP":{"5":"u1"},"mB1":"100","pots":[{"potI":0,"v":"7890"}]}""").RootElement) };
+        Host.Handle("load Pocker");
+        Host.Handle("click PockerVC.clickRaise");
+        Host.Handle("click PockerVC.clickConfimBet");
+        Assert.Equal(("200 $", "200"), (vc._lbAllIn.GetComponent<UILabel>().text, Sent().getString("v")));
         NoErrors();
     }
 

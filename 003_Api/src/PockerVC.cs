@@ -307,6 +307,7 @@ public class PockerVC : MonoBehaviour
                             if (maxMoneyBet >= 100)
                             {
                                 minMoneyBet += 100;
+                                resetSlider();
                             }
                             else
                             {
@@ -315,7 +316,6 @@ public class PockerVC : MonoBehaviour
                                 _btnAllIn.SetActive(true);
                                 moneyBetGame = maxMoneyBet;
                             }
-                            resetSlider();
                         }
                         else
                         {
@@ -771,7 +771,6 @@ public class PockerVC : MonoBehaviour
             nameDonvi = " B";
             mr = (float)Math.Round(moneyRate / 1000000000, 1);
         }
-        moneyBetGame = mr * donvi;
         me = mr + nameDonvi;
         Debug.Log("ket qua " + mr * donvi);
         return me;
@@ -1310,7 +1309,7 @@ public class PockerVC : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         if (ghe != null)
         {
-            ghe.GetComponent<playView>().goTuRound.GetComponent<TuProcessRound>().timeRun = 15;
+            ghe.GetComponent<playView>().goTuRound.GetComponent<TuProcessRound>().timeRun = time;
         }
     }
     private void onGameState(PluginMessageEvent ev)
@@ -1755,6 +1754,7 @@ public class PockerVC : MonoBehaviour
                         if (maxMoneyBet >= 100)
                         {
                             minMoneyBet += 100;
+                            resetSlider();
                         }
                         else
                         {
@@ -1763,7 +1763,6 @@ public class PockerVC : MonoBehaviour
                             _btnAllIn.SetActive(true);
                             moneyBetGame = maxMoneyBet;
                         }
-                        resetSlider();
 
                     }
                     else
@@ -2371,9 +2370,9 @@ public class PockerVC : MonoBehaviour
                         btnAuto.GetComponent<AudioSource>().Play();
                     }
                     
-                    MoveMoneyPot2Player(potMoneyS[numberPot], goghe);
                     if (goghe != null)
                     {
+                        MoveMoneyPot2Player(potMoneyS[numberPot], goghe);
                         goghe.GetComponent<playView>().player = pl;
                         goghe.GetComponent<playView>().setRankOfHand(strRankOfHand);
                         string tep = esObj.getString("mX", string.Empty);
