@@ -514,7 +514,8 @@ public class PockerVC : MonoBehaviour
             {
                 goNotify.SetActive(true);
                 lbNotify.text = ev.Message;
-                StartCoroutine(onFinishNotify());
+                StopCoroutine("onFinishNotify");
+                StartCoroutine("onFinishNotify");
             }
         }
 
@@ -861,7 +862,8 @@ public class PockerVC : MonoBehaviour
                 {
                     goNotify.SetActive(true);
                     lbNotify.text = ev.Parameters.getString("m", string.Empty);
-                    StartCoroutine(onFinishNotify());
+                    StopCoroutine("onFinishNotify");
+                    StartCoroutine("onFinishNotify");
                 }
 
             }
@@ -1052,7 +1054,8 @@ public class PockerVC : MonoBehaviour
                 {
                     goNotify.SetActive(true);
                     lbNotify.text = ev.Parameters.getString("m", string.Empty);
-                    StartCoroutine(onFinishNotify());
+                    StopCoroutine("onFinishNotify");
+                    StartCoroutine("onFinishNotify");
                 }
                 break;
             case 125:
