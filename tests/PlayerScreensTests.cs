@@ -146,6 +146,11 @@ public class PlayerScreensTests
         Assert.Equal(("CashoutPlugin", 502, 1), (To, Cmd, Sent.getInteger("27")));
         Plugin("CashoutPlugin", Cards);
         Assert.Equal(new[] { "100,000 VNĐ|120,000 $|Viettel", "50,000 VNĐ|60,000 $|Mobi" }, Prizes.Select(p => Labels(p, 1, 2, 3)));
+        Do("click DoiThuongVC.clickHuongDan");                  // the history, then back to the cards
+        Assert.Equal(501, Cmd);
+        Plugin("CashoutPlugin", """{"cmd":501,"64":[{"68":"01/06","71":"Viettel 100000"}]}""");
+        Do("click DoiThuongVC.SendListCard");
+        Plugin("CashoutPlugin", Cards);
         Press(Prizes[1], 0);
         Assert.Equal("Bạn có chắc chắn muốn đổi 60,000 Vàng \n lấy  gói vật phẩm Mobi?", Label(D.panelDoi, 3).text);
         Do("type tfSdt 0909888777");
@@ -155,6 +160,8 @@ public class PlayerScreensTests
         Assert.True(D.panelDoithanhcong.activeSelf && !D.panelDoi.activeSelf);
         Assert.StartsWith("Chúc mừng bạn đã đổi thưởng thành công gói Mobi.", D.lbDoithanhcong.text);
         Assert.Equal(("190,000 $", ""), (D.lblMoney.text, D.tfSdt.value));
+        Do("click DoiThuongVC.clickHuongDan");                  // asks again, for the new exchange
+        Assert.Equal(501, Cmd);
         Do("click DoiThuongVC.clickDthoai");
         Assert.Equal((502, 2), (Cmd, Sent.getInteger("27")));
         Plugin("CashoutPlugin", """{"cmd":502,"27":2,"64":[{"1":21,"2":"Galaxy S6","3":"9000000","4":"11000000"}]}""");

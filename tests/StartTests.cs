@@ -27,8 +27,8 @@ public class StartTests
         Assert.Null(GameObject.Find("Login"));
     }
 
-    // A small local config server: the first `failures` requests answer 404.
-    static HttpListener Serve(int failures, List<string> asked, out int port)
+    // A small local config server: the first `failures` requests answer 404, or `broken` when it is given.
+    static HttpListener Serve(int failures, List<string> asked, out int port, string broken = null)
     {
         var listener = new HttpListener();
         port = new System.Random().Next(20000, 40000);
@@ -41,8 +41,9 @@ public class StartTests
                 HttpListenerContext c;
                 try { c = listener.GetContext(); } catch { return; }
                 lock (asked) asked.Add(c.Request.Url.AbsolutePath);
-                byte[] body = Encoding.UTF8.GetBytes("{\"ip\":\"127.0.0.1\",\"port\":\"9899\",\"support\":\"0900 111 222\",\"charing\":\"1\",\"email\":\"help@example.com\"}");
-                c.Response.StatusCode = asked.Count <= failures ? 404 : 200;
+                bool failing = asked.Count <= failures;
+                byte[] body = Encoding.UTF8.GetBytes(failing && broken != null ? broken : "{\"ip\":\"127.0.0.1\",\"port\":\"9899\",\"support\":\"0900 111 222\",\"charing\":\"1\",\"email\":\"help@example.com\"}");
+                c.Response.StatusCode = failing && broken == null ? 404 : 200;
                 c.Response.OutputStream.Write(body);
                 c.Response.Close();
             }
@@ -70,11 +71,13 @@ public class StartTests
             (help.lbwhatsapp.transform.GetChild(0).GetComponent<UILabel>().text, help.lbMail.transform.GetChild(0).GetComponent<UILabel>().text));
     }
 
-    [Fact]
-    public void LoaddingShowsItsAlertAndFetchesAgainWhenTheFetchFails()
+    [Theory]
+    [InlineData(null)]
+    [InlineData("{\"ip\":\"127.0.0.1\"}")]   // a config without its port
+    public void LoaddingShowsItsAlertAndFetchesAgainWhenTheFetchFails(string broken)
     {
         var asked = new List<string>();
-        using HttpListener server = Serve(1, asked, out int port);
+        using HttpListener server = Serve(1, asked, out int port, broken);
         Environment.SetEnvironmentVariable("UNITY_STANDIN_HOSTS", "config.example=127.0.0.1:" + port);
         Host.Start("Loadding");
         PlayerLoop.Tick(Host.Frame);

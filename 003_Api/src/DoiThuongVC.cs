@@ -126,6 +126,7 @@ public class DoiThuongVC : MonoBehaviour
                     card.transform.GetChild(1).GetComponent<UILabel>().text = GameInfo.convertMoneyNum(edCard.getString("3", string.Empty).ToString()) + " VNĐ";
                     card.transform.GetChild(2).GetComponent<UILabel>().text = GameInfo.convertMoneyNum(edCard.getString("4", string.Empty).ToString()) + " $";
                     nhamang = edCard.getString("2", string.Empty).ToString();
+                    logo = string.Empty;
                     card.transform.GetChild(4).gameObject.SetActive(true);
                     card.transform.GetChild(5).gameObject.SetActive(false);
                     if (nhamang.Contains("Viettel"))
@@ -494,6 +495,7 @@ public class DoiThuongVC : MonoBehaviour
             {
                 case 500:
                     User.money = data.getString("6", string.Empty);
+                    GameInfo.listItemNhanThuong.Clear();
                     //hiên thị thông điệp chúc mừng đã đổi thưởng thành công
                     panelDoi.SetActive(false);
                     panelDoithanhcong.SetActive(true);

@@ -49,22 +49,29 @@ public class Loadding : MonoBehaviour
 		{
 			isDisConnect = false;
 			isShowAlert = true;
-			Dictionary<string, object> jsonData = Json.Deserialize(www.text) as Dictionary<string, object>;
-			string ip = (string)jsonData["ip"];
-			string port = (string)jsonData["port"];
-			string support = (string)jsonData["support"];
-			Util.Log("CHARING ON 1 : " + jsonData);
-			string email = (string)jsonData["email"];
-			string charing = (string)jsonData["charing"];
-			Util.Log("CHARING ON 2 : " + charing);
-			User.ip = ip;
-			User.port = int.Parse(port);
-			User.numberSupport = support;
-			User.charing = charing;
-			User.email = email;
-			_timer = new System.Timers.Timer(10.0);
-			_timer.Elapsed += _timer_Elapsed;
-			_timer.Enabled = true;
+			try
+			{
+				Dictionary<string, object> jsonData = Json.Deserialize(www.text) as Dictionary<string, object>;
+				string ip = (string)jsonData["ip"];
+				string port = (string)jsonData["port"];
+				string support = (string)jsonData["support"];
+				Util.Log("CHARING ON 1 : " + jsonData);
+				string email = (string)jsonData["email"];
+				string charing = (string)jsonData["charing"];
+				Util.Log("CHARING ON 2 : " + charing);
+				User.ip = ip;
+				User.port = int.Parse(port);
+				User.numberSupport = support;
+				User.charing = charing;
+				User.email = email;
+				_timer = new System.Timers.Timer(10.0);
+				_timer.Elapsed += _timer_Elapsed;
+				_timer.Enabled = true;
+			}
+			catch (Exception)
+			{
+				isDisConnect = true;
+			}
 		}
 		else
 		{
@@ -129,7 +136,10 @@ public class Loadding : MonoBehaviour
 
 	private void _timer_Elapsed(object sender, ElapsedEventArgs e)
 	{
-		valueLoad += 0.01f;
+		lock (this)
+		{
+			valueLoad += 0.01f;
+		}
 	}
 
 	private void OnPostRender()
